@@ -38,6 +38,8 @@ public class ADSController : MonoBehaviour
     public const int TYPE_FREE_VIDEO   = 14;
     public const int TYPE_WAKE_UP    = 15;
     public const int TYPE_MARQUEE    = 16;
+    public enum SUCCESS_TYPE { PAUSE_QUIT_NONE_CLOSE = TYPE_BACK_MAIN, CLICK_BTN_CLOSE = TYPE_WIN_FORCE, CLOSED = 9, LOST2_3_TIMES = TYPE_LOSE_2_3, AFTER_LOST3_TIMES = TYPE_LOSE_MORE, WAKEUP_CLOSE = TYPE_WAKE_UP }
+    public enum AdType { WHEEL_OF_FRAGUNE = TYPE_MARQUEE }
 
     //首次用户不弹广告
     private const long DEFAULT_LEVEL = 5;

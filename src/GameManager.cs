@@ -22,6 +22,8 @@ public class GameManager : MonoBehaviour {
 	{
 		PROP_SUBLINE, PROP_ACCURATE
 	};
+	public enum GetCurrentColorKey { BALL = 3 };
+	public const int COIN_STATUS_3 = -1, COIN_STATUS_2 = 0, COIN_STATUS_1 = 1, COIN_STATUS_0 = 2;
 
 
 	
@@ -1018,6 +1020,7 @@ public class GameManager : MonoBehaviour {
 		print("unity,InitOtherScript");
 		gameObject.AddComponent<IAPController>();
 
+		TSAppEventTrackerController.Instance.InitAppEventData();
 		ADSController.Instance.InitAdsControllerData();
 
 		if (TSUIController.Instance)

@@ -247,7 +247,7 @@ public class LevelPanelController : MonoBehaviour {
 			for(int j = 0; j < temp_pageproperty.obj_Levels.Length; ++j)
 			{
 				Button btnTem = temp_pageproperty.obj_Levels[j].GetComponent<Button>();
-				btnTem.GetComponent<LevelBtnController>().UpdateLevelBtnStatus();
+				btnTem.GetComponent<LevelBtnController>().UpdateLevelBtnStatus(GameManager.Instance.s_aLevelStatus[0][int.Parse(btnTem.GetComponent<LevelBtnController>().txt_Level.text) - 1]);
 			}
 		}
 	}

@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Com.Rovio.Games.Tinyplanet.Samurai;
-using Stores;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -90,7 +88,7 @@ public class StartPanelController : MonoBehaviour
             GiftBtn.transform.localScale = Vector3.zero;
             secondGiftBtn.transform.localScale = Vector3.zero;
         }
-        else if (ThunderSpiritUtils.Instance.isTapTap)
+        else if (NorvaZoUtils.Instance.isTapTap)
         {
             secondGiftBtn.transform.localScale = Vector3.zero;
         }
@@ -188,7 +186,7 @@ public class StartPanelController : MonoBehaviour
         // Restores the gift buttons hidden on first login; the second gift button stays hidden on
         // TapTap builds.
         GiftBtn.transform.localScale = Vector3.one;
-        if (!ThunderSpiritUtils.Instance.isTapTap)
+        if (!NorvaZoUtils.Instance.isTapTap)
         {
             secondGiftBtn.transform.localScale = Vector3.one;
         }
@@ -307,7 +305,7 @@ public class StartPanelController : MonoBehaviour
     {
         // On TapTap builds this does nothing, so the second gift button keeps whatever scale it
         // already has.
-        if (!ThunderSpiritUtils.Instance.isTapTap)
+        if (!NorvaZoUtils.Instance.isTapTap)
         {
             if (isShow)
             {
@@ -349,7 +347,7 @@ public class StartPanelController : MonoBehaviour
     {
         Debug.Log("xzz == " + TSNotification.Instance.NotiAllowed());
 
-        ThunderSpiritUtils.Instance.GotoEmail("");
+        NorvaZoUtils.Instance.GotoEmail("");
     }
 
     public void ToggleButton_2()
@@ -507,9 +505,9 @@ public class StartPanelController : MonoBehaviour
         // Odd presses open the leaderboard and even presses open achievements; the counter resets
         // whenever the component is recreated.
         if (leaderBoardShowTimes % 2 == 0)
-            ThunderSpiritUtils.Instance.ShowAchievement();
+            NorvaZoUtils.Instance.ShowAchievement();
         else
-            ThunderSpiritUtils.Instance.ShowLeaderBoard();
+            NorvaZoUtils.Instance.ShowLeaderBoard();
     }
 
     //显示Rate界面
@@ -523,7 +521,7 @@ public class StartPanelController : MonoBehaviour
     public void ShowShare()
     {
         TSSoundController.Instance.PlaySound(TSSoundController.SOUND_TYPE.CLICK);
-        ThunderSpiritUtils.Instance.Share("SuccessShare");
+        NorvaZoUtils.Instance.Share("SuccessShare");
 
     }
 
@@ -649,13 +647,13 @@ public class StartPanelController : MonoBehaviour
     //设置界面-评论Fb按钮
     public void FbPraise()
     {
-        ThunderSpiritUtils.Instance.OpenThunderSpiritFacebookPage();
+        NorvaZoUtils.Instance.OpenNorvaZoFacebookPage();
     }
 
     //设置界面-评论twitter按钮
     public void TwitterPraise()
     {
-        ThunderSpiritUtils.Instance.OpenThunderSpiritTwitterPage();
+        NorvaZoUtils.Instance.OpenNorvaZoTwitterPage();
     }
 
     //设置界面-设置按钮

@@ -224,7 +224,7 @@ public class TSConfirmPanel : MonoBehaviour
     public void MoveOut(string param)
     {
         TSSoundController.Instance.PlaySound(TSSoundController.SOUND_TYPE.CLICK);
-        StartCoroutine("AppearOut", param);
+        ConfirmButtonClick(0);
     }
 
 

@@ -240,7 +240,7 @@ public class TSUIController : MonoBehaviour
     /// </summary>
     public void openShopView(int index)
     {
-        if (ThunderSpiritUtils.Instance.isTapTap)
+        if (NorvaZoUtils.Instance.isTapTap)
         {
             TSUIController.Instance.ShowTip(MonoSingleton<LocalizationService>.Instance.GetTextByKey("Wait"));
         }

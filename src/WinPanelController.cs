@@ -1,9 +1,7 @@
-using constData;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
-using Tool;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,0 +1,6 @@
+// Directions for LevelPanelController.MoveToNextPage.
+public enum TEAM_DIRECTION
+{
+	LEFT = 0,
+	RIGHT = 1
+};

@@ -1,0 +1,5 @@
+// Local notification ids, as in TSNotification.
+public enum TEAM_NOTIFICATION
+{
+	DAILY_REWARD = 5
+};
