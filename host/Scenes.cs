@@ -66,10 +66,11 @@ namespace Host
             manager.txt_GoldText = Widget<Text>(manager.obj_GoldGroup, "GoldText");
             Fill(manager);
 
-            TSUIController ui = Add<TSUIController>(Node(null, "TSUIController"));
+            TSUIController ui = Node(null, "TSUIController").AddComponent<TSUIController>();
             panels.Wire(ui);
             ui.canvas_MainUICanvas = canvas;
             ui.obj_GoldGroup = manager.obj_GoldGroup;
+            Fill(ui);
 
             GameObject effects = Node(canvasObject, "CollectingEffect");
             CollectingEffectController collecting = Add<CollectingEffectController>(effects);
