@@ -1,5 +1,6 @@
-// The level prefabs, registered under "levels/<name>": one plain layout, the same for every name. No level art
-// or design is written: a shooter ball, an end point, two coins and one object for each contact the ball knows.
+// The level prefabs, registered under "levels/<name>": one plain layout, the same for every name but the last
+// one's ball, a special level's. No level art or design is written: a shooter ball, an end point, two coins and
+// one object for each contact the ball knows.
 using System;
 using UnityEngine;
 using UnityEngine.UI;
@@ -15,7 +16,8 @@ namespace Host
 
         public static void Register()
         {
-            foreach (string name in Names()) EngineHost.RegisterPrefab("levels/" + name, () => Build(name));
+            string[] names = Names();
+            foreach (string name in names) EngineHost.RegisterPrefab("levels/" + name, () => Build(name, name == names[Count - 1]));
         }
 
         // The names GameManager plays, as its OfficeLevelsName fills them.
@@ -55,21 +57,39 @@ namespace Host
         // The ball a shot sends flying.
         public static GameObject ShootBall()
         {
-            GameObject particles = Asset("Particles", go => go.AddComponent<ParticleSystem>());
+            return Ball((go, particles) =>
+            {
+                ShootBallController ball = Add<ShootBallController>(go);
+                ball.ps_Collision = ball.ps_Gameover = particles;
+                Add<Magnet>(go).magnetScope = 300;
+            });
+        }
+
+        // The ball of a special level: in flight it waits for a slingshot drag, 5 s at most.
+        static GameObject SlingBall()
+        {
+            return Ball((go, particles) =>
+            {
+                NewShootBallController ball = Add<NewShootBallController>(go);
+                ball.ps_Collision = ball.ps_Gameover = particles;
+                ball.aimObj.AddComponent<Image>();
+            });
+        }
+
+        static GameObject Ball(Action<GameObject, ParticleSystem> add)
+        {
+            ParticleSystem particles = Asset("Particles", go => go.AddComponent<ParticleSystem>()).GetComponent<ParticleSystem>();
             return Asset("ShootBall", go =>
             {
                 go.tag = "PlayerTrigger";
                 go.AddComponent<Image>();
                 go.AddComponent<Rigidbody2D>();
                 Collider<CircleCollider2D>(go, false);
-                ShootBallController ball = Add<ShootBallController>(go);
-                ball.ps_Collision = particles.GetComponent<ParticleSystem>();
-                ball.ps_Gameover = particles.GetComponent<ParticleSystem>();
-                Add<Magnet>(go).magnetScope = 300;
+                add(go, particles);
             });
         }
 
-        static GameObject Build(string name)
+        static GameObject Build(string name, bool special)
         {
             // A coin counts as taken once its holder has no child left.
             GameObject coin = Asset("Coin", go =>
@@ -88,7 +108,7 @@ namespace Host
                 go.AddComponent<Animation>();
                 Node(go, "Endpoint_Particle").AddComponent<ParticleSystem>();
             });
-            GameObject shootBall = ShootBall();
+            GameObject shootBall = special ? SlingBall() : ShootBall();
 
             GameObject root = Node(null, name, "Level");
             LevelInfoController info = root.AddComponent<LevelInfoController>();
@@ -101,6 +121,7 @@ namespace Host
             info.obj_CoinsPos[1].transform.localPosition = new Vector3(200, 300, 0);
             info.i_MaxBounceCount = 5;
             info.HintRotation = 10;
+            info.is_SpecialLevel = special;
 
             GameObject sight = Node(root, "Sight", "Sight");
             sight.AddComponent<Image>();
@@ -123,7 +144,6 @@ namespace Host
             // The switches: one turns every saw in the level, one starts the mover it changes.
             GameObject reverse = Contact(root, "Switch", "Switch", true);
             Add<SwitchProperty>(reverse).str_SwitchName = "Switch_reverse";
-            info.obj_Switchs = new[] { reverse };
             GameObject mover = Node(root, "Mover");
             ItweenFloat moving = mover.AddComponent<ItweenFloat>();
             moving.enabled = false;
@@ -131,9 +151,16 @@ namespace Host
             moving.fDuringTime = 1;
             Fill(moving);
             info.obj_NeedChange = new[] { mover };
-            Add<SwitchProperty>(Contact(root, "SwitchMove", "Switch_type", true)).str_SwitchName = "Switch_move";
+            GameObject switchMove = Contact(root, "SwitchMove", "Switch_type", true);
+            Add<SwitchProperty>(switchMove).str_SwitchName = "Switch_move";
+            info.obj_Switchs = new[] { reverse, switchMove };
             Contact(root, "SwitchSecondBall", "Switch_secondball", true);
-            Node(root, "SecondBall", "SecondBall");
+            GameObject secondBall = Node(root, "SecondBall", "SecondBall");
+
+            // A block the player drags; its place is kept in slot 0 of GameManager.list_moveBlock_Vec.
+            MoveBlockController moveBlock = Add<MoveBlockController>(Node(root, "MoveBlock"));
+            moveBlock.BlockArea.AddComponent<Rigidbody2D>();
+            info.list_moveBlock.Add(moveBlock.BlockArea);
 
             GameObject shooter = Node(root, "Ball", "BallController");
             shooter.transform.localPosition = new Vector3(0, -600, 0);
@@ -149,7 +176,7 @@ namespace Host
             ballController.fArrowRotateRangeMin = -45;
             ballController.fArrowRotateRangeMax = 45;
             Node(shooter, "centerball").AddComponent<Image>();
-            Add<SecondBallController>(shooter);
+            Add<SecondBallController>(shooter).obj_SecondBallPos = secondBall;
 
             // One object for each contact the ball knows.
             Contact(root, "GiftBox", "Game_giftbox", true);

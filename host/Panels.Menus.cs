@@ -20,6 +20,9 @@ namespace Host
             setting.NotiImage = Widgets<Image>(this.setting, "NotiImage", 2);
             setting.SoundImage = Widgets<Image>(this.setting, "SoundImage", 2);
             setting.VirateImage = Widgets<Image>(this.setting, "VirateImage", 2);
+            // The start menu's sound button passes its own image.
+            Button soundBtn = Widget<Button>(start, "SoundBtn");
+            soundBtn.onClick.AddListener(() => start.GetComponent<StartPanelController>().SoundToggleClick(soundBtn.image));
 
             LanguagePanelController language = this.language.GetComponent<LanguagePanelController>();
             language.languages = new[] { "English", "Chinese", "ChineseTraditional", "Japan", "Korea" };
@@ -36,10 +39,20 @@ namespace Host
             RatePanelController rate = this.rate.GetComponent<RatePanelController>();
             rate.btnStarGroup = Widgets<Button>(this.rate, "StarBtn", 5);
             rate.imgStarGroup = Widgets<Image>(this.rate, "StarImage", 5);
+            for (int i = 0; i < rate.btnStarGroup.Length; i++)
+            {
+                int stars = i + 1;
+                rate.btnStarGroup[i].onClick.AddListener(() => rate.StarBtnClick(stars));
+            }
+            rate.btnRate.onClick.AddListener(rate.RateBtnClick);
 
             share.GetComponent<SharePanelController>().img_bg.sprite = new Sprite { name = "share_bg" };
 
             credits.GetComponent<CreditsPanelController>().CreditsObject = Levels.Asset("Credits", go => Add<Credits>(go));
+
+            // The colour list is read from the input field's text child.
+            DebugColorController debug = debugColor.GetComponent<DebugColorController>();
+            debug.txt_ColorsMore = debug.txt_Input.textComponent = Widget<Text>(debug.txt_Input.gameObject, "Text");
 
             DailyRewardPanelController daily = dailyReward.GetComponent<DailyRewardPanelController>();
             daily.FinishObject = Nodes(dailyReward, "Finish", 3);
@@ -63,6 +76,9 @@ namespace Host
             c.img_BlackBg.gameObject.AddComponent<GUIAnim>();
             // The group's out-move is the last to end: it closes the panel.
             c.obj_ShopGroup.AddComponent<GUIAnim>().onMoveOutEnd.AddListener(c.ClosePanel);
+            // Parts painted by theme tag (TSUIController.UpdateThemeDisplay): the backdrop and the free-coin count.
+            c.img_BlackBg.tag = "theme_color_0";
+            c.txt_FreeTimes.tag = "theme_color_3";
             // Tabs: 0 coins (with the sale offers), 1 theme, 2 sights, 3 balls. Cell counts are the sizes GameManager.Awake
             // gives list_sight (2) and list_ball (12); list_skin (2) below.
             c.typeBtn = Widgets<Button>(c.obj_ShopGroup, "TypeBtn", 4);

@@ -1,6 +1,7 @@
 // The panels of main2d's canvas, each the object that holds its controller, with the inspector data the
 // controllers read (array sizes they index, text keys, the end actions of their GUIAnims and clips).
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using static Host.Builder;
@@ -67,6 +68,10 @@ namespace Host
         {
             c.SpecialHint.AddComponent<Animation>();
             c.obj_Flash.AddComponent<Rotating>();
+            // The sale sprites' asset names, which the hint countdown compares.
+            c.HintImage75.name = "item_btnhint_75";
+            c.HintImage50.name = "item_btnhint_50";
+            c.HintImage25.name = "item_btnhint_25";
             GameObject slider = Node(game, "SliderMove");
             PreciseShotController shot = Add<PreciseShotController>(slider);
             shot.SlideArea.AddComponent<Rigidbody2D>();
@@ -121,6 +126,11 @@ namespace Host
             c.Img_gold_cup.gameObject.AddComponent<GUIAnim>();
             c.Txt_cup.gameObject.AddComponent<GUIAnim>();
             c.m_BlackBg.onMoveInEnd.AddListener(c.BlackBgMoveInEnd);
+            c.btn_NextBtn.onClick.AddListener(c.NextBtnClick);
+            c.btn_RestartBtn.onClick.AddListener(c.RestartBtnClick);
+            c.btn_BackBtn.onClick.AddListener(c.BackBtnClick);
+            c.btn_ShareBtn.onClick.AddListener(c.ShowShare);
+            NativeAdView(new[] { c.txt_headline, c.txt_content, c.txt_ctoa }, new[] { c.img_adsIcon, c.img_adsContent, c.img_adchoice });
             // The panel's clip, played on enable: the pass icon, the cheer's gold, then the buttons.
             Animation clip = win.AddComponent<Animation>();
             clip.playAutomatically = true;
@@ -128,7 +138,8 @@ namespace Host
             ClipEvent(clip, "", 0.4f, "showSimpleGrabPassBlur");
             ClipEvent(clip, "", 1.0f, "EnableBtns");
 
-            MarqueeController marquee = Add<MarqueeController>(Node(win, "Marquee"));
+            // On the panel itself: the video reward sends GainReward to the win panel.
+            MarqueeController marquee = Add<MarqueeController>(win);
             marquee.marquee_back_small.AddComponent<Animation>();
             marquee.ScrollKuang.gameObject.AddComponent<Animation>();
             marquee.objs_TargetPos = Nodes(marquee.gameObject, "TargetPos", 8);
@@ -141,6 +152,7 @@ namespace Host
                 cell.marqueeDiamond = Sprites("diamond", 4);
                 cell.marqueeDiscount = Sprites("discount", 4);
                 cell.marqueeDiscountList = Sprites("discountList", 4);
+                cell.TextColor = new List<Color> { Color.yellow, Color.cyan };
             }
         }
 
@@ -149,6 +161,7 @@ namespace Host
             c.loseStr1 = new[] { "Lose1", "Lose2", "Lose3" };
             c.loseStr2 = new[] { "LoseAgain1", "LoseAgain2", "LoseAgain3" };
             c.showBtns = Nodes(lose, "ShowBtn", 2);
+            NativeAdView(new[] { c.txt_headline, c.txt_content, c.txt_ctoa }, new[] { c.img_adsIcon, c.img_adsContent, c.img_adchoice });
         }
 
         void WirePause(PausePanelController c)
@@ -158,6 +171,13 @@ namespace Host
             c.SoundImage = Widgets<Image>(pause, "SoundImage", 2);
             c.VirateImage = Widgets<Image>(pause, "VirateImage", 2);
             c.ToggleBtn = Widgets<Toggle>(pause, "Toggle", 2);
+        }
+
+        // The native ad's view: the texts and pictures the ad fills.
+        static void NativeAdView(GameObject[] texts, GameObject[] pictures)
+        {
+            foreach (GameObject text in texts) text.AddComponent<Text>();
+            foreach (GameObject picture in pictures) picture.AddComponent<RawImage>();
         }
 
         static Sprite[] Sprites(string name, int count)

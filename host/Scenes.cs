@@ -54,7 +54,9 @@ namespace Host
             GameManager manager = gm.AddComponent<GameManager>();
             manager.mainCanvas = canvas;
             manager.bIsDebug = true;
-            manager.levelParent = Node(panels.game, "LevelParent");
+            // Under the play area, so a press on a level's BlockArea reaches the AreaController.
+            manager.levelParent = Node(panels.game.transform.Find("PlayArea").gameObject, "LevelParent");
+            manager.list_moveBlock_Vec.Add(Vector3.zero);
             manager.designLevel = new[] { Levels.Count };
             manager.Chapter1_PageLevels = Levels.PageLevels;
             manager.OfficeLevelsName();

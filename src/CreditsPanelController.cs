@@ -31,6 +31,7 @@ public class CreditsPanelController : MonoBehaviour {
 		Credit.transform.localPosition = new Vector3 (tempVec.x, tempVec.y + 300, tempVec.z);
 
 		Credits.getInstance().endListeners += creditsEnded;
+		isClose = false;
 		StartCoroutine (closeSetting ());
 	}
 	void OnDisable(){

@@ -630,8 +630,7 @@ public class GameManager : MonoBehaviour {
 		
 		i_Gift_time = Int64.Parse(PlayerPrefs.GetString("GiftTime", "0"));
 
-		// i_GetDailyReward is still at its static initial value at this point, because it is only
-		// read from PlayerPrefs further down.
+		i_GetDailyReward = PlayerPrefs.GetInt("GetDailyReward", 0);
 		if (i_GetDailyReward > 1)
 		{
 			PlayerPrefs.SetInt("LightThemeEnabled",1);
@@ -682,8 +681,8 @@ public class GameManager : MonoBehaviour {
 		iStartPanelGiftShowCount = 0;
 		
 		//为nc1版本关闭喷漆
-		PlayerPrefs.SetInt("skinList"+0,1);
-		list_skin.Add(PlayerPrefs.GetInt("skinList"+0,1));
+		PlayerPrefs.SetInt("SkinList"+0,1);
+		list_skin.Add(PlayerPrefs.GetInt("SkinList"+0,1));
 		for (int i = 1; i < GameDataController.Instance.SkinNameList.Count; i++)
 		{
 			list_skin.Add(PlayerPrefs.GetInt("SkinList"+i,0));
@@ -748,8 +747,6 @@ public class GameManager : MonoBehaviour {
 
 		i_DailyReward = PlayerPrefs.GetInt("DailyReward", 0);
 		PlayerPrefs.SetInt("DailyReward",i_DailyReward);
-
-		i_GetDailyReward = PlayerPrefs.GetInt("GetDailyReward", 0);
 
 		i_DailyRewardReset = PlayerPrefs.GetString("DailyRewardReset", "19700101");
 		
@@ -1237,10 +1234,8 @@ public class GameManager : MonoBehaviour {
 
     private void InitPrefData()
     {        
-        // Only s_aLevelStars is cleared here. s_aLevelStatus is appended to without being cleared,
-        // so each call adds designLevel.Length more rows after the existing ones. Index 0 keeps
-        // the first row loaded.
         s_aLevelStars.Clear();
+        s_aLevelStatus.Clear();
         s_iTotalScore = PlayerPrefs.GetInt("lights_total_score", 0);
 		int cnt = designLevel.Length;
         JArray _tempBestScore = JArray.Parse(PlayerPrefs.GetString("lights_best_score", "[]"));
@@ -2280,6 +2275,7 @@ public class GameManager : MonoBehaviour {
 		i_HintSale_time = unixTime/1000 + i_Hint_CD;
 
 		PlayerPrefs.SetString("HintScaleTime", i_HintSale_time.ToString());
+		if (hintPrice < i_HintPrice) i_HintPrice = hintPrice;
 	}
 
 	public void ShowGoldGroup()

@@ -195,7 +195,7 @@ public class MusicPanelController : MonoBehaviour
         // SubGoldCount.
         if (GameManager.Instance.GoldCount >= GameDataController.Instance.MusicCostList[m_choose])
         {
-            PlayerPrefs.SetInt("MusicType", GameManager.MUSIC_TYPE);
+            PlayerPrefs.SetInt("MusicType", m_choose);
             PlayerPrefs.SetInt("musicList" + m_choose.ToString(),1);
             unlockMusic();
         }

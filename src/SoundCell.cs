@@ -38,8 +38,6 @@ public class SoundCell : MonoBehaviour {
 			transform.Find ("Text").gameObject.GetComponent<Text> ().color = new Color32 (49, 39, 27, 255);
 		}
 		m_have.gameObject.SetActive (false);
-		// Badge and Mask follow list_sound, but chooseSound checks list_music; changing one list
-		// does not change the other.
 		if (GameManager.list_sound[cellType] == 0) {
 			m_have.gameObject.SetActive (false);
 		} else if (cellType == 0) {
@@ -64,7 +62,7 @@ public class SoundCell : MonoBehaviour {
 			TSUIController.Instance.ShowShop();
 			ShopPanelController.m_type = 1;
 		} else {
-			if (GameManager.list_music[cellType] == 1) {
+			if (GameManager.list_sound[cellType] == 1) {
 				// A sound is applied, saved and the panel closed only while the panel is in type
 				// 1; in other types the tap does nothing.
 				if (GetComponentInParent<SoundPanelController>().m_type == 1) {

@@ -492,9 +492,7 @@ public class StartPanelController : MonoBehaviour
             // The click sound is played only after unmuting, so it can be heard.
             TSSoundController.Instance.PlaySound(TSSoundController.SOUND_TYPE.CLICK);
         }
-        // The default of 0 here differs from the default of 1 used above, but the key has always
-        // just been written on the 0/1 paths.
-        UpdateSoundBtnStatus(btnImg, PlayerPrefs.GetInt("UseSound", 0));
+        UpdateSoundBtnStatus(btnImg, PlayerPrefs.GetInt("UseSound", 1) == 1 ? 0 : 2);
     }
 
     //显示好友排行榜

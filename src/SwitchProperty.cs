@@ -70,8 +70,7 @@ public class SwitchProperty : MonoBehaviour
         Hashtable hash = new Hashtable();
         hash.Add("time", showAniTime);
         hash.Add("easeType", iTween.EaseType.easeInOutExpo);
-        // The reverse turn is set up under the key "rotate"; the open animation uses "rotation".
-        hash.Add("rotate", new Vector3(0, 0, 180));
+        hash.Add("rotation", new Vector3(0, 0, 180));
         hash.Add("islocal", true);
         hash.Add("delay", 0);
         iTween.RotateTo(img_Inner.gameObject, hash);

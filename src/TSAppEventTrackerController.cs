@@ -66,11 +66,11 @@ public class TSAppEventTrackerController : MonoBehaviour
     public static int LOG_LEVEL_85_END = 1085;
     public static int LOG_LEVEL_90_END = 1090;
     public static int LOG_LEVEL_95_END = 1095;
-    public static int LOG_LEVEL_100_END = 10100;
-    public static int LOG_LEVEL_105_END = 10105;
-    public static int LOG_LEVEL_110_END = 10110;
-    public static int LOG_LEVEL_115_END = 10115;
-    public static int LOG_LEVEL_120_END = 10120;
+    public static int LOG_LEVEL_100_END = 1100;
+    public static int LOG_LEVEL_105_END = 1105;
+    public static int LOG_LEVEL_110_END = 1110;
+    public static int LOG_LEVEL_115_END = 1115;
+    public static int LOG_LEVEL_120_END = 1120;
 
     /// <summary>
     /// Used only with LogEventPurchase.

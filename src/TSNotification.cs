@@ -155,11 +155,11 @@ public class TSNotification : MonoBehaviour
         }
         else if (notiId == TIMELIMIT_GIFT)
         {
-            if (GameManager.i_Gift_time != 0)
+            if (GameManager.i_Gift_time > DateTimeOffset.Now.ToUnixTimeSeconds())
             {
                 CancelNotiById(TIMELIMIT_GIFT);
                 dictNotiParam.Add("event_type", "TIMELIMIT_GIFT");
-                Manager.Instance.ScheduleNotification((int)GameManager.i_Gift_time
+                Manager.Instance.ScheduleNotification((int)(GameManager.i_Gift_time - DateTimeOffset.Now.ToUnixTimeSeconds())
                 , LocalizationService.Instance.GetTextByKey("NotiTitle2")
                 , LocalizationService.Instance.GetTextByKey("NotiContent5")
                 , TIMELIMIT_GIFT

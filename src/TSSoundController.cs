@@ -111,10 +111,9 @@ public class TSSoundController : MonoBehaviour
                     secondAudioSource.clip = gobackClip;
                     break;
                 }
-            // EAT_COIN assigns no clip, so Play() replays whatever clip the previous sound left on
-            // the source.
             case SOUND_TYPE.EAT_COIN:
                 {
+                    secondAudioSource.clip = eatcoinClip;
                     break;
                 }
             case SOUND_TYPE.CAPTURE:

@@ -385,7 +385,7 @@ public class TSUIController : MonoBehaviour
 
     public void HideGame()
     {
-        gamePanel.SetActive(true);
+        gamePanel.SetActive(false);
     }
 
 

@@ -129,11 +129,15 @@ namespace UnityEngine
             foreach (MonoBehaviour b in live)
                 if (!b.started && Live(b)) { b.started = true; CallMessage(b, "Start", null, false); }
             fixedTimeLeft += Time.deltaTime;
+            // Inside FixedUpdate, deltaTime is the fixed step.
+            float frameDelta = Time.deltaTime;
+            Time.deltaTime = Time.fixedDeltaTime;
             while (fixedTimeLeft >= Time.fixedDeltaTime && Time.timeScale > 0)
             {
                 fixedTimeLeft -= Time.fixedDeltaTime;
                 foreach (MonoBehaviour b in live) if (b.started && Live(b)) CallMessage(b, "FixedUpdate", null, false);
             }
+            Time.deltaTime = frameDelta;
             foreach (MonoBehaviour b in live) if (b.started && Live(b)) CallMessage(b, "Update", null, false);
             RunCoroutines();
             RunInvokes();

@@ -85,7 +85,14 @@ namespace UnityEngine.UI
 
     public class InputField : Selectable
     {
-        public string text = "";
+        // The child Text that shows what was typed.
+        public Text textComponent;
+        string value = "";
+        public string text
+        {
+            get { return value; }
+            set { this.value = value ?? ""; if (textComponent != null) textComponent.text = this.value; }
+        }
     }
 
     public class CanvasScaler : Behaviour
