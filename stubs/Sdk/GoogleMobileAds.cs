@@ -22,6 +22,24 @@ namespace GoogleMobileAds.Api
         {
             EngineHost.Record("ads: iOS app pause on background " + pause);
         }
+
+        /// <summary>Answers a load on the next frame: answer(true) loaded, answer(false) no fill.</summary>
+        internal static void AnswerLoad(string what, string adUnitId, Func<bool> gone, Action<bool> answer)
+        {
+            EngineHost.Record("ads: " + what + " load " + adUnitId);
+            bool fail = FailLoadsForTest;
+            EngineHost.Post(() =>
+            {
+                if (gone())
+                {
+                    return;
+                }
+                EngineHost.Record("ads: " + what + (fail ? " failed to load" : " loaded"));
+                answer(!fail);
+            });
+        }
+
+        internal static readonly AdFailedToLoadEventArgs NoFill = new AdFailedToLoadEventArgs { Message = "No fill" };
     }
 
     public class AdRequest
@@ -41,7 +59,7 @@ namespace GoogleMobileAds.Api
 
     public class AdSize
     {
-        public static readonly AdSize SmartBanner = new AdSize();
+        public static AdSize SmartBanner = new AdSize();
 
         private AdSize()
         {
@@ -85,24 +103,10 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request)
         {
-            EngineHost.Record("ads: banner load " + adUnitId);
-            bool fail = MobileAds.FailLoadsForTest;
-            EngineHost.Post(() =>
+            MobileAds.AnswerLoad("banner", adUnitId, () => destroyed, ok =>
             {
-                if (destroyed)
-                {
-                    return;
-                }
-                if (fail)
-                {
-                    EngineHost.Record("ads: banner failed to load");
-                    OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = "No fill" });
-                }
-                else
-                {
-                    EngineHost.Record("ads: banner loaded and shown");
-                    OnAdLoaded?.Invoke(this, EventArgs.Empty);
-                }
+                if (ok) OnAdLoaded?.Invoke(this, EventArgs.Empty);
+                else OnAdFailedToLoad?.Invoke(this, MobileAds.NoFill);
             });
         }
 
@@ -134,26 +138,11 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request)
         {
-            EngineHost.Record("ads: interstitial load " + adUnitId);
-            bool fail = MobileAds.FailLoadsForTest;
-            EngineHost.Post(() =>
+            MobileAds.AnswerLoad("interstitial", adUnitId, () => destroyed, ok =>
             {
-                if (destroyed)
-                {
-                    return;
-                }
-                if (fail)
-                {
-                    loaded = false;
-                    EngineHost.Record("ads: interstitial failed to load");
-                    OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = "No fill" });
-                }
-                else
-                {
-                    loaded = true;
-                    EngineHost.Record("ads: interstitial loaded");
-                    OnAdLoaded?.Invoke(this, EventArgs.Empty);
-                }
+                loaded = ok;
+                if (ok) OnAdLoaded?.Invoke(this, EventArgs.Empty);
+                else OnAdFailedToLoad?.Invoke(this, MobileAds.NoFill);
             });
         }
 
@@ -228,22 +217,11 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request, string adUnitId)
         {
-            EngineHost.Record("ads: rewarded video load " + adUnitId);
-            bool fail = MobileAds.FailLoadsForTest;
-            EngineHost.Post(() =>
+            MobileAds.AnswerLoad("rewarded video", adUnitId, () => false, ok =>
             {
-                if (fail)
-                {
-                    loaded = false;
-                    EngineHost.Record("ads: rewarded video failed to load");
-                    OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = "No fill" });
-                }
-                else
-                {
-                    loaded = true;
-                    EngineHost.Record("ads: rewarded video loaded");
-                    OnAdLoaded?.Invoke(this, EventArgs.Empty);
-                }
+                loaded = ok;
+                if (ok) OnAdLoaded?.Invoke(this, EventArgs.Empty);
+                else OnAdFailedToLoad?.Invoke(this, MobileAds.NoFill);
             });
         }
 
@@ -344,20 +322,10 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request)
         {
-            EngineHost.Record("ads: native load " + adUnitId);
-            bool fail = MobileAds.FailLoadsForTest;
-            EngineHost.Post(() =>
+            MobileAds.AnswerLoad("native", adUnitId, () => false, ok =>
             {
-                if (fail)
-                {
-                    EngineHost.Record("ads: native failed to load");
-                    OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = "No fill" });
-                }
-                else
-                {
-                    EngineHost.Record("ads: native loaded");
-                    OnUnifiedNativeAdLoaded?.Invoke(this, new UnifiedNativeAdEventArgs { nativeAd = new UnifiedNativeAd() });
-                }
+                if (ok) OnUnifiedNativeAdLoaded?.Invoke(this, new UnifiedNativeAdEventArgs { nativeAd = new UnifiedNativeAd() });
+                else OnAdFailedToLoad?.Invoke(this, MobileAds.NoFill);
             });
         }
     }
