@@ -255,7 +255,6 @@ namespace UnityEngine
         internal static void ComponentAdded(Component c)
         {
             if (c.go.isAsset || loading || !c.go.activeInHierarchy) return;
-            c.go.awoken = true;
             AwakeComponent(c);
         }
 
@@ -272,7 +271,6 @@ namespace UnityEngine
         static void Wake(GameObject go)
         {
             if (go.destroyed || !go.activeInHierarchy) return;
-            go.awoken = true;
             foreach (Component c in go.components.ToArray()) AwakeComponent(c);
         }
 
@@ -296,7 +294,6 @@ namespace UnityEngine
                         else if (c is MonoBehaviour mb && mb.enabled) CallMessage(c, "OnEnable", null, false);
                         else if (c is Animation clip && clip.playAutomatically && clip.enabled) clip.Play();
                     }
-                    g.awoken = true;
                 }
                 else
                 {
@@ -424,11 +421,6 @@ namespace UnityEngine
         internal static void CancelInvoke(MonoBehaviour target, string method)
         {
             invocations.RemoveAll(i => i.target == target && (method == null || i.method == method));
-        }
-
-        internal static bool IsInvoking(MonoBehaviour target, string method)
-        {
-            return invocations.Any(i => i.target == target && i.method == method);
         }
 
         static void RunInvokes()

@@ -28,11 +28,8 @@ namespace UnityEngine
     {
         // The clip events of the state a bool parameter leads to, keyed by the parameter's name.
         public readonly List<ClipEvent> clipEvents = new List<ClipEvent>();
-        readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
-        public bool GetBool(string name) { return bools.TryGetValue(name, out bool v) && v; }
         public void SetBool(string name, bool value)
         {
-            bools[name] = value;
             if (value) EngineHost.SendClipEvents(gameObject, clipEvents, name);
         }
     }
@@ -58,9 +55,8 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
-        public void SetColor(string property, Color value) { colors[property] = value; }
-        public Color GetColor(string property) { return colors.TryGetValue(property, out Color c) ? c : Color.white; }
+        // Nothing is drawn and nothing reads it back.
+        public void SetColor(string property, Color value) { }
     }
 
     public class Renderer : Component

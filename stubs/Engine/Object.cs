@@ -60,7 +60,6 @@ namespace UnityEngine
         internal bool activeSelfFlag = true;
         internal bool isAsset;
         internal bool keepOnLoad;
-        internal bool awoken;
         public string tag = "Untagged";
         public int layer;
 
@@ -93,8 +92,6 @@ namespace UnityEngine
             if (activeSelfFlag == value || destroyed) return;
             EngineHost.ChangeActive(this, () => activeSelfFlag = value);
         }
-
-        public bool CompareTag(string t) { return tag == t; }
 
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
         public Component AddComponent(Type type)
@@ -133,8 +130,7 @@ namespace UnityEngine
         }
         static void CollectInChildren<T>(GameObject go, bool includeInactive, List<T> list)
         {
-            if (!includeInactive && !go.activeInHierarchy && !go.isAsset) return;
-            if (go.isAsset && !includeInactive && !go.activeSelf) return;
+            if (!includeInactive && !(go.isAsset ? go.activeSelf : go.activeInHierarchy)) return;
             foreach (Component c in go.components) if (c is T t && !c.destroyed) list.Add(t);
             foreach (Transform child in go.transform.children) CollectInChildren(child.gameObject, includeInactive, list);
         }
@@ -163,19 +159,9 @@ namespace UnityEngine
 
         public static GameObject Find(string name)
         {
-            foreach (GameObject go in EngineHost.SceneObjects())
-            {
-                if (!go.activeInHierarchy) continue;
-                if (name.Contains("/"))
-                {
-                    Transform t = go.transform.parent == null ? go.transform.Find(name.Substring(name.IndexOf('/') + 1)) : null;
-                    if (go.name == name.Substring(0, name.IndexOf('/')) && t != null && t.gameObject.activeInHierarchy) return t.gameObject;
-                }
-                else if (go.name == name) return go;
-            }
+            foreach (GameObject go in EngineHost.SceneObjects()) if (go.activeInHierarchy && go.name == name) return go;
             return null;
         }
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
         public static GameObject FindGameObjectWithTag(string tag)
         {
             GameObject[] all = FindGameObjectsWithTag(tag);
@@ -199,7 +185,6 @@ namespace UnityEngine
         public string tag { get { return go.tag; } set { go.tag = value; } }
         public override string name { get { return go.name; } set { go.name = value; } }
 
-        public bool CompareTag(string t) { return go.tag == t; }
         public T GetComponent<T>() { return go.GetComponent<T>(); }
         public Component GetComponent(Type type) { return go.GetComponent(type); }
         public T[] GetComponents<T>() { return go.GetComponents<T>(); }
@@ -226,7 +211,6 @@ namespace UnityEngine
                 if (awoken && go.activeInHierarchy && this is MonoBehaviour) EngineHost.CallMessage(this, value ? "OnEnable" : "OnDisable", null, false);
             }
         }
-        public bool isActiveAndEnabled { get { return enabledFlag && go.activeInHierarchy; } }
     }
 
     public class Coroutine
@@ -254,7 +238,6 @@ namespace UnityEngine
         public static void print(object message) { Debug.Log(message); }
 
         public Coroutine StartCoroutine(IEnumerator routine) { return EngineHost.StartCoroutine(this, routine); }
-        public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
         public Coroutine StartCoroutine(string methodName, object value)
         {
             MethodInfo m = EngineHost.FindMethod(GetType(), methodName, value != null);
@@ -268,12 +251,10 @@ namespace UnityEngine
         }
         public void StopCoroutine(IEnumerator routine) { EngineHost.StopCoroutines(this, c => c.routine == routine); }
         public void StopCoroutine(Coroutine routine) { EngineHost.StopCoroutines(this, c => c == routine); }
-        public void StopAllCoroutines() { EngineHost.StopCoroutines(this, c => true); }
 
         public void Invoke(string methodName, float time) { EngineHost.AddInvoke(this, methodName, time, -1f); }
         public void InvokeRepeating(string methodName, float time, float repeatRate) { EngineHost.AddInvoke(this, methodName, time, repeatRate); }
         public void CancelInvoke() { EngineHost.CancelInvoke(this, null); }
         public void CancelInvoke(string methodName) { EngineHost.CancelInvoke(this, methodName); }
-        public bool IsInvoking(string methodName) { return EngineHost.IsInvoking(this, methodName); }
     }
 }

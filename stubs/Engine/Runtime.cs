@@ -14,9 +14,7 @@ namespace UnityEngine
         public static float unscaledDeltaTime { get; private set; }
         public static float fixedDeltaTime = 0.02f;
         public static float time { get { return (float)scaled; } }
-        public static float unscaledTime { get { return (float)unscaled; } }
         public static float realtimeSinceStartup { get { return (float)unscaled; } }
-        public static int frameCount { get { return EngineHost.Frame; } }
 
         internal static void Advance(float step)
         {
@@ -91,7 +89,6 @@ namespace UnityEngine
         }
         public static void SetInt(string key, int value) { Set(key, "i:" + value); }
         public static void SetString(string key, string value) { Set(key, "s:" + value); }
-        public static void Save() { }
     }
 
     public class TextAsset : Object
