@@ -95,11 +95,5 @@ namespace Host
             List<ClipEvent> events = animation is Animator a ? a.clipEvents : ((Animation)animation).clipEvents;
             events.Add(new ClipEvent(clip, time, method));
         }
-
-        public static T Set<T>(T target, Action<T> set)
-        {
-            set(target);
-            return target;
-        }
     }
 }

@@ -20,9 +20,6 @@ namespace Host
             setting.NotiImage = Widgets<Image>(this.setting, "NotiImage", 2);
             setting.SoundImage = Widgets<Image>(this.setting, "SoundImage", 2);
             setting.VirateImage = Widgets<Image>(this.setting, "VirateImage", 2);
-            // The start menu's sound button passes its own image.
-            Button soundBtn = Widget<Button>(start, "SoundBtn");
-            soundBtn.onClick.AddListener(() => start.GetComponent<StartPanelController>().SoundToggleClick(soundBtn.image));
 
             LanguagePanelController language = this.language.GetComponent<LanguagePanelController>();
             language.languages = new[] { "English", "Chinese", "ChineseTraditional", "Japan", "Korea" };

@@ -62,6 +62,9 @@ namespace Host
         {
             c.GiftBtn.gameObject.AddComponent<Animation>();
             c.shootball = Levels.ShootBall();
+            // The menu's sound button passes its own image.
+            Button soundBtn = Widget<Button>(start, "SoundBtn");
+            soundBtn.onClick.AddListener(() => c.SoundToggleClick(soundBtn.image));
         }
 
         void WireGame(GamePanelController c)
@@ -79,8 +82,6 @@ namespace Host
             shot.maxPos = 300;
             AreaController area = Add<AreaController>(Node(game, "PlayArea"));
             area.Slider_Move = slider;
-            area.bc = null;
-            area.mbc = null;
             area.slider = shot;
         }
 

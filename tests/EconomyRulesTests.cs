@@ -167,7 +167,7 @@ namespace Tests
         [InlineData(100, 100, 100)]
         public void HintSaleOnlyLowersThePrice(int forever, int offered, int price)
         {
-            Returning(1, () => PlayerPrefs.SetInt("ForeverHintPrice", forever));
+            BootReturning(1, () => PlayerPrefs.SetInt("ForeverHintPrice", forever));
             GM.RefreshHintTime(GameManager.i_HintSale_CD, offered);
             Run(1);
             Assert.Equal(price, GM.i_HintPrice);
@@ -176,7 +176,7 @@ namespace Tests
         [Fact]
         public void EndedHintSaleGoesBackToThePermanentPrice()
         {
-            Returning(1, () =>
+            BootReturning(1, () =>
             {
                 PlayerPrefs.SetInt("ForeverHintPrice", 80);
                 PlayerPrefs.SetString("HintScaleTime", (Now + 1).ToString());
@@ -206,7 +206,7 @@ namespace Tests
         [InlineData(1, 0, false, false, false)]
         public void OffersFollowTheSpecialShopFlagAndDay(int special, int saleDay, bool specialOffer, bool sale, bool newComer)
         {
-            Returning(1, () =>
+            BootReturning(1, () =>
             {
                 PlayerPrefs.SetInt("SpecialShop", special);
                 PlayerPrefs.SetString("SpecialShop2", DateTime.Now.AddDays(saleDay).ToString("yyyyMMdd"));
@@ -224,7 +224,7 @@ namespace Tests
         [Fact]
         public void MarqueeOfflineShowsTheNetworkButton()
         {
-            Returning(5);
+            BootReturning(5);
             Application.internetReachability = NetworkReachability.NotReachable;
             Run(3);
             Win();
@@ -237,7 +237,7 @@ namespace Tests
         [Fact]
         public void MarqueeWithoutAVideoDoesNotSpin()
         {
-            Returning(5);
+            BootReturning(5);
             MobileAds.FailLoadsForTest = true;
             Run(3);
             Win();

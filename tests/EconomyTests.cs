@@ -10,10 +10,7 @@ namespace Tests
     // The economy's shared moves: gold, tips, panels and cells found in the scene, a paying store.
     public abstract class EconomyTest : GameTest
     {
-        protected static GameManager GM { get { return GameManager.Instance; } }
         protected static int Gold { get { return GM.GoldCount; } }
-        protected static string Key(string key) { return LocalizationService.Instance.GetTextByKey(key); }
-        protected static string Tip { get { return Active("TipPanel") ? Of<TipPanelController>().txt_TipText.text.Replace("\n", "\\n") : null; } }
 
         // The newest component of that type in the scene, active or not, that matches.
         protected static T Of<T>(Func<T, bool> match = null) where T : Component
@@ -37,16 +34,16 @@ namespace Tests
         // The level on screen, won with both coins.
         protected void Win()
         {
-            Do("run 1", "touch down PlayArea 540 400", "run 0.5", "touch drag PlayArea 600 400", "touch up PlayArea 600 400",
-                "hit Coin", "hit Coin", "hit EndPoint", "run 4");
+            Do("run 1");
+            Shoot();
+            Do("hit Coin", "hit Coin", "hit EndPoint", "run 4");
         }
 
-        protected void Returning(int level = 1, Action more = null)
+        protected void BootReturning(int level = 1, Action more = null)
         {
             Seed(() =>
             {
-                PlayerPrefs.SetInt("cookies", 0);
-                PlayerPrefs.SetString("lights_last_level", "[" + level + "]");
+                Returning(level);
                 more?.Invoke();
             });
             Boot();
@@ -153,7 +150,7 @@ namespace Tests
         [Fact]
         public void MarqueeAfterAWinLowersTheHintPrice()
         {
-            Returning(5);
+            BootReturning(5);
             Run(3);
             Win();
             Do("call WinPanel LotteryBtnClick", "run 8");
@@ -193,7 +190,7 @@ namespace Tests
         [Fact]
         public void NewComerOfferSellsTheSale()
         {
-            Returning();
+            BootReturning();
             Run(3);
             BackToMenu();
             Do("call StartPanel ShowNewComerPackage");

@@ -46,6 +46,29 @@ namespace Tests
         protected static string Today { get { return DateTime.Now.ToString("yyyyMMdd"); } }
         protected static string Yesterday { get { return DateTime.Now.AddDays(-1).ToString("yyyyMMdd"); } }
 
+        protected static GameManager GM { get { return GameManager.Instance; } }
+
+        protected static string Key(string key) { return LocalizationService.Instance.GetTextByKey(key); }
+
+        // The tip on screen, its line breaks written as \n; null while no tip shows.
+        protected static string Tip
+        {
+            get { return Active("TipPanel") ? Commands.Find("txt_TipText").GetComponent<UnityEngine.UI.Text>().text.Replace("\n", "\\n") : null; }
+        }
+
+        // PlayerPrefs of a player who started before and last reached that level (1-based).
+        protected static void Returning(int lastLevel)
+        {
+            PlayerPrefs.SetInt("cookies", 0);
+            PlayerPrefs.SetString("lights_last_level", "[" + lastLevel + "]");
+        }
+
+        // Aim on the play area and release: the shooter fires its ball.
+        protected void Shoot()
+        {
+            Do("touch down PlayArea 540 400", "run 0.5", "touch drag PlayArea 600 400", "touch up PlayArea 600 400");
+        }
+
         protected static bool Active(string name)
         {
             return EngineHost.SceneObjects().Any(g => g.name == name && g.activeInHierarchy);

@@ -19,11 +19,6 @@ namespace Tests
             Do("run 3", "call StartPanel GotoMode", "run 1");
         }
 
-        protected void Shoot()
-        {
-            Do("touch down PlayArea 540 400", "run 0.5", "touch drag PlayArea 600 400", "touch up PlayArea 600 400");
-        }
-
         protected void Win(params string[] contacts)
         {
             Shoot();
@@ -57,7 +52,7 @@ namespace Tests
 
         protected static string Text(string key)
         {
-            return LocalizationService.Instance.GetTextByKey(key).Replace("\\n", "\n");
+            return Key(key).Replace("\\n", "\n");
         }
 
         protected static JArray Saved(string key)
@@ -69,8 +64,6 @@ namespace Tests
         {
             return EngineHost.Asked.Any(a => a.StartsWith(what));
         }
-
-        protected static GameManager GM { get { return GameManager.Instance; } }
     }
 
     public class PlayTests : PlayTest
@@ -135,11 +128,7 @@ namespace Tests
         [Fact]
         public void ASpecialLevelsBallIsSlungInFlightAndDiesWhenHeld5Seconds()
         {
-            Seed(() =>
-            {
-                PlayerPrefs.SetInt("cookies", 0);
-                PlayerPrefs.SetString("lights_last_level", "[40]");
-            });
+            Seed(() => Returning(40));
             Boot();
             Do("run 3");
             Shoot();

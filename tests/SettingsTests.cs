@@ -12,11 +12,7 @@ namespace Tests
     // What the settings, social and service tests share: the texts, tips, URLs, shares and notifications the game asked for.
     public abstract class ServiceTest : GameTest
     {
-        protected static string Key(string key) { return LocalizationService.Instance.GetTextByKey(key); }
-
         protected static string TextOf(string name) { return Commands.Find(name).GetComponent<Text>().text; }
-
-        protected static string Tip { get { return Active("TipPanel") ? TextOf("txt_TipText").Replace("\n", "\\n") : null; } }
 
         protected static List<string> AskedFor(string prefix) { return EngineHost.Asked.Where(a => a.StartsWith(prefix)).ToList(); }
 
@@ -31,14 +27,6 @@ namespace Tests
         protected static List<ScheduledNotification> Scheduled { get { return Manager.Instance.Scheduled; } }
 
         protected static int[] ScheduledIds { get { return Scheduled.Select(n => n.Id).OrderBy(i => i).ToArray(); } }
-
-        protected static void Returning(int lastLevel)
-        {
-            PlayerPrefs.SetInt("cookies", 0);
-            PlayerPrefs.SetString("lights_last_level", "[" + lastLevel + "]");
-        }
-
-        protected void Shoot() { Do("touch down PlayArea 540 400", "run 0.5", "touch drag PlayArea 600 400", "touch up PlayArea 600 400"); }
 
         // From the start menu: Play, shoot, reach the goal, the win panel.
         protected void WinFirstLevel()

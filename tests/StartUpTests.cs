@@ -46,11 +46,7 @@ namespace Tests
         [Fact]
         public void ReturningStartResumesTheNextLevel()
         {
-            Seed(() =>
-            {
-                PlayerPrefs.SetInt("cookies", 0);
-                PlayerPrefs.SetString("lights_last_level", "[6]");
-            });
+            Seed(() => Returning(6));
             Boot();
             Assert.True(Active("GamePanel"));
             Assert.False(Active("StartPanel"));
