@@ -1,6 +1,6 @@
 // Stand-in for the Facebook SDK for Unity (Facebook.Unity): the calls TSAppEventTrackerController
 // makes (not the real SDK; Facebook is not contacted). Calls are recorded. The game never calls
-// FB.Init, so IsInitialized stays false unless a test sets it.
+// FB.Init, so IsInitialized stays false.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -11,17 +11,14 @@ namespace Facebook.Unity
 {
     public static class FB
     {
-        public static bool IsInitialized { get; private set; }
-
-        public static bool IsLoggedIn
+        public static bool IsInitialized
         {
             get { return false; }
         }
 
-        /// <summary>Test surface: stands for a completed FB.Init, which the game never calls.</summary>
-        public static void SetInitializedForTest(bool initialized)
+        public static bool IsLoggedIn
         {
-            IsInitialized = initialized;
+            get { return false; }
         }
 
         public static void ActivateApp()

@@ -1,7 +1,7 @@
 // Stand-in for UTNotifications (namespace UTNotifications), the phone's local notification
 // service: the calls TSNotification makes (not the real asset; nothing reaches the phone's
-// notification system). Manager keeps the scheduled notifications in a list; clicks and receipts
-// happen only when a test asks for them.
+// notification system). Manager keeps the scheduled notifications in a list; no click or receipt
+// ever happens.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -52,13 +52,13 @@ namespace UTNotifications
     public class Manager
     {
         private static Manager instance;
-        private bool enabled = true;
-
         /// <summary>The scheduled notifications, one per id.</summary>
         public readonly List<ScheduledNotification> Scheduled = new List<ScheduledNotification>();
 
+#pragma warning disable CS0067 // raised only by the phone when the player taps or receives one
         public event Action<ReceivedNotification> OnNotificationClicked;
         public event Action<IList<ReceivedNotification>> OnNotificationsReceived;
+#pragma warning restore CS0067
 
         private Manager()
         {
@@ -88,13 +88,7 @@ namespace UTNotifications
 
         public void SetNotificationsEnabled(bool enabled)
         {
-            this.enabled = enabled;
             EngineHost.Record("notifications: enabled " + enabled);
-        }
-
-        public bool NotificationsEnabled()
-        {
-            return enabled;
         }
 
         public void PostLocalNotification(string title, string text, int id, IDictionary<string, string> userData)
@@ -135,32 +129,6 @@ namespace UTNotifications
         {
             Scheduled.Clear();
             EngineHost.Record("notifications: cancelled all");
-        }
-
-        /// <summary>Test surface: the user taps the scheduled notification with this id (next frame).</summary>
-        public bool ClickForTest(int id)
-        {
-            ScheduledNotification entry = Scheduled.Find(n => n.Id == id);
-            if (entry == null)
-            {
-                return false;
-            }
-            ReceivedNotification received = new ReceivedNotification(entry.Text, entry.UserData);
-            EngineHost.Post(() => OnNotificationClicked?.Invoke(received));
-            return true;
-        }
-
-        /// <summary>Test surface: the scheduled notification with this id fires (next frame).</summary>
-        public bool ReceiveForTest(int id)
-        {
-            ScheduledNotification entry = Scheduled.Find(n => n.Id == id);
-            if (entry == null)
-            {
-                return false;
-            }
-            List<ReceivedNotification> received = new List<ReceivedNotification> { new ReceivedNotification(entry.Text, entry.UserData) };
-            EngineHost.Post(() => OnNotificationsReceived?.Invoke(received));
-            return true;
         }
 
         private void Schedule(DateTime fireTime, int secondsFromNow, int repeatSeconds, string title, string text, int id,
