@@ -161,7 +161,8 @@ namespace Host
             if (ball == null) throw new CommandError("no ball in flight");
             Collider2D own = ball.GetComponent<Collider2D>();
             if (own == null || !own.enabled) throw new CommandError("the ball's collider is off");
-            Vector3 heading = ball.GetComponent<Rigidbody2D>() != null ? (Vector3)ball.GetComponent<Rigidbody2D>().velocity : Vector3.zero;
+            Rigidbody2D body = ball.GetComponent<Rigidbody2D>();
+            Vector3 heading = body != null ? (Vector3)body.velocity : Vector3.zero;
             Collider2D other = EngineHost.SceneObjects()
                 .Where(g => g != ball && g.activeInHierarchy && g.tag == words[1])
                 .Select(g => g.GetComponent<Collider2D>()).Where(c => c != null && c.enabled)

@@ -27,7 +27,7 @@ namespace UnityEngine
         static Dictionary<string, Action> sceneBuilders = new Dictionary<string, Action>();
         static Dictionary<string, Func<GameObject>> prefabBuilders = new Dictionary<string, Func<GameObject>>();
         static Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
-        static Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+        static Dictionary<(Type, string, bool), MethodInfo> methods = new Dictionary<(Type, string, bool), MethodInfo>();
         static string pendingScene;
         static float fixedTimeLeft;
         internal static bool buildingAsset;
@@ -218,7 +218,7 @@ namespace UnityEngine
 
         internal static MethodInfo FindMethod(Type type, string name, bool withArgument)
         {
-            string key = type.FullName + ":" + name + ":" + withArgument;
+            var key = (type, name, withArgument);
             if (methods.TryGetValue(key, out MethodInfo found)) return found;
             for (Type t = type; t != null && found == null; t = t.BaseType)
             {
