@@ -78,7 +78,7 @@ namespace Host
             GameObject slider = Node(game, "SliderMove");
             PreciseShotController shot = Add<PreciseShotController>(slider);
             shot.SlideArea.AddComponent<Rigidbody2D>();
-            shot.minPos = -150;
+            shot.minPos = 0;
             shot.maxPos = 300;
             AreaController area = Add<AreaController>(Node(game, "PlayArea"));
             area.Slider_Move = slider;

@@ -10,16 +10,16 @@ namespace Host
         public static void Main(string[] args)
         {
             string prefs = Environment.GetEnvironmentVariable("GAME_PREFS") ?? Path.Combine(AppContext.BaseDirectory, "playerprefs.json");
-            Start(prefs);
+            Start(prefs, Environment.TickCount);
             EngineHost.Output("Type a command (help lists them).");
             string line;
             while ((line = Console.ReadLine()) != null && Commands.Execute(line)) { }
         }
 
-        // A fresh engine on the given PlayerPrefs file, with the loading scene loaded.
-        public static void Start(string prefsFile)
+        // A fresh engine on the given PlayerPrefs file and Random seed, with the loading scene loaded.
+        public static void Start(string prefsFile, int seed)
         {
-            EngineHost.Reset(prefsFile, 1);
+            EngineHost.Reset(prefsFile, seed);
             Scenes.Register();
             EngineHost.LoadScene(Scenes.Loading);
         }

@@ -1017,7 +1017,6 @@ public class GameManager : MonoBehaviour {
 		print("unity,InitOtherScript");
 		gameObject.AddComponent<IAPController>();
 
-		TSAppEventTrackerController.Instance.InitAppEventData();
 		ADSController.Instance.InitAdsControllerData();
 
 		if (TSUIController.Instance)

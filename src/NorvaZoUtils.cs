@@ -8,7 +8,7 @@ using UnityEngine;
 /// </summary>
 public class NorvaZoUtils
 {
-	private string APP_ID = "privevex.ts.flip.ball";
+	private string APP_ID = "YOUR_APP_ID";
 	private string FACEBOOK_PAGE_URL = "YOUR_FACEBOOK_PAGE_URL";
 	private string TWITTER_PAGE_URL = "YOUR_TWITTER_PAGE_URL";
 	private string FEEDBACK_EMAIL = "YOUR_FEEDBACK_EMAIL";

@@ -493,6 +493,7 @@ public class StartPanelController : MonoBehaviour
             TSSoundController.Instance.PlaySound(TSSoundController.SOUND_TYPE.CLICK);
         }
         UpdateSoundBtnStatus(btnImg, PlayerPrefs.GetInt("UseSound", 1) == 1 ? 0 : 2);
+        GameManager.Instance.bUseSound = PlayerPrefs.GetInt("UseSound");
     }
 
     //显示好友排行榜

@@ -280,6 +280,7 @@ public class TSAppEventTrackerController : MonoBehaviour
 
         // Runs after usrId is set because it passes the id to Firebase.
         TaptapFirebase();
+        InitAppEventData();
     }
 
     public void GetGaidOrIDFA()

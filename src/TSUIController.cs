@@ -450,11 +450,14 @@ public class TSUIController : MonoBehaviour
     public void UpdateMusic()
     {
         int iIsMusicOn = PlayerPrefs.GetInt("MusicType", 1);
+        TSSoundController.Instance.mainAudioSource.clip = Resources.Load<AudioClip>("music/music" + iIsMusicOn);
+        TSSoundController.Instance.mainAudioSource.Play();
     }
 
     public void UpdateSound()
     {
         int iIsSoundOn = PlayerPrefs.GetInt("SoundType", 1);
+        TSSoundController.Instance.pickupClip = Resources.Load<AudioClip>("sound/sound" + iIsSoundOn);
     }
     
 

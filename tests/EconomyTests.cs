@@ -18,10 +18,9 @@ namespace Tests
             return EngineHost.SceneObjects().Select(g => g.GetComponent<T>()).LastOrDefault(c => c != null && (match == null || match(c)));
         }
 
-        // The player signs in and the store approves from now on.
+        // The store approves from now on.
         protected static void Pay()
         {
-            Social.SignInSucceeds = true;
             UnityPurchasing.ApprovePurchasesForTest(true);
         }
 
@@ -61,8 +60,9 @@ namespace Tests
         public void ShopSellsCoinPacksOnlyWhenTheStorePays()
         {
             Boot();
+            Do("call StartPanel ShowShop", "run 1", "call ShopPanel CloseBtnClick", "run 1");
+            Assert.False(Active("ShopPanel"));
             Run(3);
-            Social.SignInSucceeds = true;
             Do("call StartPanel ShowShop", "run 1");
             Buy("ShopPanel", "BuyItem", "99");
             Assert.Contains("[log] Purchase failed: " + IAPController.identifier1, Output);
@@ -248,8 +248,10 @@ namespace Tests
             Assert.Equal(2, GameManager.MUSIC_TYPE);
             Assert.Equal(2, PlayerPrefs.GetInt("MusicType"));
             Assert.Equal(500, Gold);
+            Assert.Equal("music2", TSSoundController.Instance.mainAudioSource.clip.name);
             Of<MusicCell>(c => c.cellType == 0).chooseMusic();
             Assert.Equal(0, PlayerPrefs.GetInt("MusicType"));
+            Assert.Equal("music0", TSSoundController.Instance.mainAudioSource.clip.name);
             Assert.False(Active("MusicPanel"));
         }
 
@@ -269,6 +271,7 @@ namespace Tests
             Of<SoundCell>(c => c.cellType == 2).chooseSound();
             Assert.Equal(2, PlayerPrefs.GetInt("SoundType"));
             Assert.Equal(2, GameManager.SOUND_TYPE);
+            Assert.Equal("sound2", TSSoundController.Instance.pickupClip.name);
         }
 
         [Fact]

@@ -24,7 +24,7 @@ namespace Tests
         {
             ResetStatics();
             EngineHost.Output = line => Output.Add(line);
-            Program.Start(prefs);
+            Program.Start(prefs, 1);
             if (toMain) Run(5.1f);
         }
 

@@ -119,10 +119,21 @@ namespace Tests
             Assert.NotNull(Ball);
             Assert.False(GM.is_canTouch);
             Assert.True(GM.isCanShowArrow);
+            Do("hit Coin");
+            Assert.Equal(200, TakenCoinX());
             Do("touch down PlayArea 540 400", "touch up PlayArea 540 400");
             Assert.Single(EngineHost.SceneObjects(), g => g.name == "ShootBall(Clone)");
             Assert.True(Active("PausePanel"));
+            // A drag to the left aims at the left coin.
+            Do("call PausePanel RestartGame", "run 1", "touch down PlayArea 540 400", "run 0.5", "touch drag PlayArea 440 400",
+                "touch up PlayArea 440 400", "hit Coin");
+            Assert.Equal(-200, TakenCoinX());
             Assert.Empty(Errors);
+        }
+
+        static float TakenCoinX()
+        {
+            return EngineHost.SceneObjects().Single(g => g.name == "Coin(Clone)" && g.transform.childCount == 0).transform.position.x;
         }
 
         [Fact]

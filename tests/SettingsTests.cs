@@ -28,10 +28,10 @@ namespace Tests
 
         protected static int[] ScheduledIds { get { return Scheduled.Select(n => n.Id).OrderBy(i => i).ToArray(); } }
 
-        // From the start menu: Play, shoot, reach the goal, the win panel.
+        // From the start menu, once the ads are made at 3 s: Play, shoot, reach the goal, the win panel.
         protected void WinFirstLevel()
         {
-            Do("call StartPanel GotoMode", "run 1");
+            Do("run 3", "call StartPanel GotoMode", "run 1");
             Shoot();
             Do("hit EndPoint", "run 4");
         }
@@ -70,6 +70,7 @@ namespace Tests
             Image icon = Commands.Find("SoundBtn").GetComponent<Image>();
             Do("click SoundBtn");
             Assert.Equal(0, PlayerPrefs.GetInt("UseSound"));
+            Assert.Equal(0, GameManager.Instance.bUseSound);
             Assert.EndsWith("icon_sound_off", icon.sprite.name);
             Do("click SoundBtn");
             Assert.EndsWith("icon_sound_on", icon.sprite.name);

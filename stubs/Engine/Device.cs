@@ -25,8 +25,8 @@ namespace UnityEngine
 {
     public static class Social
     {
-        // The sign-in service's answer; a test may set it.
-        public static bool SignInSucceeds;
+        // The sign-in service's answer: a sign-in succeeds unless a test sets it false.
+        public static bool SignInSucceeds = true;
         public static SocialPlatforms.LocalUser localUser = new SocialPlatforms.LocalUser();
 
         public static void ReportScore(long score, string board, Action<bool> callback)

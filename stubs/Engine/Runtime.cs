@@ -181,7 +181,7 @@ namespace UnityEngine
     // An orthographic camera: 100 screen pixels to a world unit, the screen centre on the camera's position.
     public class Camera : Behaviour
     {
-        public const float PixelsPerUnit = 100f;
+        public const float PixelsPerUnit = 1f;
         public Color backgroundColor;
 
         public static Camera main
