@@ -70,11 +70,16 @@ namespace Host
             return f;
         }
 
-        // An active object by name; the newest one where several share it.
+        // An active object by name; the newest one where several share it, or with "name#n" the n-th active one
+        // of that name, counted from 0 in scene order.
         public static GameObject Find(string name)
         {
-            GameObject found = EngineHost.SceneObjects().LastOrDefault(g => g.name == name && g.activeInHierarchy);
-            if (found != null) return found;
+            int hash = name.LastIndexOf('#'), n;
+            if (hash <= 0 || !int.TryParse(name.Substring(hash + 1), out n)) n = -1;
+            else name = name.Substring(0, hash);
+            List<GameObject> active = EngineHost.SceneObjects().Where(g => g.name == name && g.activeInHierarchy).ToList();
+            if (active.Count > n && active.Count > 0) return active[n >= 0 ? n : active.Count - 1];
+            if (active.Count > 0) throw new CommandError("only " + active.Count + " active objects are named '" + name + "'");
             if (EngineHost.SceneObjects().Any(g => g.name == name)) throw new CommandError("'" + name + "' is not active");
             throw new CommandError("no object named '" + name + "'");
         }
@@ -109,6 +114,7 @@ namespace Host
             Button button = Find(words[1]).GetComponent<Button>();
             if (button == null) throw new CommandError("'" + words[1] + "' is not a button");
             if (!button.enabled || !button.interactable) { Say("'" + words[1] + "' does not respond"); return; }
+            if (button.onClick.ListenerCount == 0) { Say("'" + words[1] + "' has no listener: nothing happens"); return; }
             button.onClick.Invoke();
         }
 

@@ -57,6 +57,10 @@ namespace Host
             daily.giftObject = Nodes(dailyReward, "Gift", 3);
             daily.text1 = Widgets<Text>(dailyReward, "Text1_", 3);
             daily.text2 = Widgets<Text>(dailyReward, "Text2_", 3);
+            daily.ChooseBtn.onClick.AddListener(daily.getRewardClick);
+
+            RewardGuideController guideReward = rewardGuide.GetComponent<RewardGuideController>();
+            guideReward.btnGetDouble.onClick.AddListener(() => guideReward.GetGiftClick(2));
 
             NewComerBoxController newComer = this.newComer.GetComponent<NewComerBoxController>();
             newComer.m_PanelGroup.onMoveOutEnd.AddListener(newComer.ClosePanel);
@@ -66,6 +70,11 @@ namespace Host
             prop.obj_ContentGroup.AddComponent<GUIAnim>().onMoveOutEnd.AddListener(prop.ClosePanel);
 
             guide.GetComponent<GuidePanelController>().pages = Nodes(guide, "Guide", 3);
+
+            // The light theme's buy button asks first; the gift box and time-limit panels have only a close button.
+            Widget<Button>(tool, "BuyBtn").onClick.AddListener(() => TSUIController.Instance.ShowConfirm(14));
+            Widget<Button>(giftBox, "CloseBtn").onClick.AddListener(() => TSUIController.Instance.HideGiftBox());
+            Widget<Button>(timeLimit, "CloseBtn").onClick.AddListener(() => TSUIController.Instance.HideTimeLimit());
         }
 
         void WireShop(ShopPanelController c)
@@ -73,6 +82,7 @@ namespace Host
             c.img_BlackBg.gameObject.AddComponent<GUIAnim>();
             // The group's out-move is the last to end: it closes the panel.
             c.obj_ShopGroup.AddComponent<GUIAnim>().onMoveOutEnd.AddListener(c.ClosePanel);
+            c.btn_FreeCoin.onClick.AddListener(c.WatchVideoBtnClick);
             // Parts painted by theme tag (TSUIController.UpdateThemeDisplay): the backdrop and the free-coin count.
             c.img_BlackBg.tag = "theme_color_0";
             c.txt_FreeTimes.tag = "theme_color_3";

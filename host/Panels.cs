@@ -62,6 +62,8 @@ namespace Host
         {
             c.GiftBtn.gameObject.AddComponent<Animation>();
             c.shootball = Levels.ShootBall();
+            c.btn_StartBtn.onClick.AddListener(c.GotoMode);
+            c.GiftBtn.onClick.AddListener(c.ShowGiftBox);
             // The menu's sound button passes its own image.
             Button soundBtn = Widget<Button>(start, "SoundBtn");
             soundBtn.onClick.AddListener(() => c.SoundToggleClick(soundBtn.image));
@@ -71,6 +73,8 @@ namespace Host
         {
             c.SpecialHint.AddComponent<Animation>();
             c.obj_Flash.AddComponent<Rotating>();
+            c.btn_UseHint.onClick.AddListener(c.DoHintAction);
+            c.Btn_Watchvideo.onClick.AddListener(c.WatchFreeVideo);
             // The sale sprites' asset names, which the hint countdown compares.
             c.HintImage75.name = "item_btnhint_75";
             c.HintImage50.name = "item_btnhint_50";
@@ -91,6 +95,7 @@ namespace Host
             c.Sight.AddComponent<Animator>();
             c.Ball.AddComponent<Image>();
             c.obj_ShootBall = Levels.ShootBall();
+            c.ArchieveButton.onClick.AddListener(c.LeaderBoardBtnClick);
             c.obj_Halo = Levels.Asset("Halo", go => Add<GUIAnim>(Node(go, "Light")).gameObject.AddComponent<Image>());
             c.obj_Level_Pages = new GameObject[Levels.PageLevels.Length];
             int level = 0;
@@ -132,9 +137,10 @@ namespace Host
             c.btn_BackBtn.onClick.AddListener(c.BackBtnClick);
             c.btn_ShareBtn.onClick.AddListener(c.ShowShare);
             NativeAdView(new[] { c.txt_headline, c.txt_content, c.txt_ctoa }, new[] { c.img_adsIcon, c.img_adsContent, c.img_adchoice });
-            // The panel's clip, played on enable: the pass icon, the cheer's gold, then the buttons.
+            // The panel's clip, played on enable: the buttons off, the pass icon, the cheer's gold, then the buttons on.
             Animation clip = win.AddComponent<Animation>();
             clip.playAutomatically = true;
+            ClipEvent(clip, "", 0f, "DisableBtns");
             ClipEvent(clip, "", 0.3f, "showPassIcon");
             ClipEvent(clip, "", 0.4f, "showSimpleGrabPassBlur");
             ClipEvent(clip, "", 1.0f, "EnableBtns");
@@ -142,6 +148,7 @@ namespace Host
             // On the panel itself: the video reward sends GainReward to the win panel.
             MarqueeController marquee = Add<MarqueeController>(win);
             marquee.marquee_back_small.AddComponent<Animation>();
+            marquee.btn_Spin.onClick.AddListener(marquee.LotteryBtnClick);
             marquee.ScrollKuang.gameObject.AddComponent<Animation>();
             marquee.objs_TargetPos = Nodes(marquee.gameObject, "TargetPos", 8);
             marquee.objs_MarqueeItems = Nodes(marquee.gameObject, "MarqueeItem", 8);
@@ -172,6 +179,7 @@ namespace Host
             c.SoundImage = Widgets<Image>(pause, "SoundImage", 2);
             c.VirateImage = Widgets<Image>(pause, "VirateImage", 2);
             c.ToggleBtn = Widgets<Toggle>(pause, "Toggle", 2);
+            c.Btn_Watchvideo.onClick.AddListener(c.WatchVideoBtnClick);
         }
 
         // The native ad's view: the texts and pictures the ad fills.

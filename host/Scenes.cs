@@ -24,7 +24,7 @@ namespace Host
             GameObject canvas = Node(null, "Canvas");
             canvas.AddComponent<Canvas>();
             StartSceneController start = Add<StartSceneController>(Node(canvas, "StartScene"));
-            start.progressText = Widget<Text>(canvas, "ProgressText");
+            start.progressText = Widget<Text>(Node(canvas, "LoadingPanel"), "ProgressText");
         }
 
         static void BuildMain()

@@ -106,14 +106,14 @@ namespace Tests
             GamePanelController game = Of<GamePanelController>();
             Assert.True(game.Btn_Watchvideo.interactable);
             RewardBasedVideoAd.HoldShowForTest = true;
-            Do("call GamePanel WatchFreeVideo", "run 0.2");
+            Do("click Btn_Watchvideo", "run 0.2");
             RewardBasedVideoAd.Instance.FinishForTest(false);
             Run(0.2f);
             Assert.Equal(200, Gold);
             Assert.Equal(5, PlayerPrefs.GetInt("FreeCoinTime"));
 
             RewardBasedVideoAd.HoldShowForTest = false;
-            Do("call GamePanel WatchFreeVideo", "run 0.2", "call GamePanel WatchFreeVideo", "run 0.2");
+            Do("run 6", "click Btn_Watchvideo", "run 0.2");
             Assert.Equal(250, Gold);
             Assert.Equal(4, PlayerPrefs.GetInt("FreeCoinTime"));
             Assert.Equal("4", game.txt_freecount.text);
@@ -127,7 +127,7 @@ namespace Tests
             Do("call StartPanel ShowShop", "run 1.1");
             ShopPanelController shop = Of<ShopPanelController>();
             Assert.True(shop.btn_FreeCoin.interactable);
-            Do("call ShopPanel WatchVideoBtnClick", "run 0.2");
+            Do("click btn_FreeCoin", "run 0.2");
             Assert.Equal(250, Gold);
             Assert.Equal("4", shop.txt_FreeTimes.text);
             Assert.Equal(Today, PlayerPrefs.GetString("FreeCoinReset"));
@@ -153,7 +153,7 @@ namespace Tests
             BootReturning(5);
             Run(3);
             Win();
-            Do("call WinPanel LotteryBtnClick", "run 8");
+            Do("click btn_Spin", "run 8");
             Assert.Equal(95, PlayerPrefs.GetInt("ForeverHintPrice"));
             Assert.Equal(95, GM.i_HintPrice);
             Do("call WinPanel CloseRewardBg", "run 0.5");
@@ -165,7 +165,7 @@ namespace Tests
         public void DailyRewardGivesAHundredGoldOncePerDay()
         {
             Boot();
-            Do("call StartPanel ShowDailyGift", "run 0.5", "call DailyRewardPanel getRewardClick", "run 0.6");
+            Do("call StartPanel ShowDailyGift", "run 0.5", "click ChooseBtn", "run 0.6");
             Assert.Equal(300, Gold);
             Assert.Equal(1, PlayerPrefs.GetInt("GetDailyReward"));
             Assert.Equal(0, PlayerPrefs.GetInt("DailyReward"));
@@ -183,8 +183,10 @@ namespace Tests
             StartPanelController menu = Of<StartPanelController>();
             Assert.Equal("", menu.GiftCD.text);
             Assert.True(menu.GiftBtn.interactable);
-            Do("call StartPanel ShowGiftBox");
+            Do("click GiftBtn");
             Assert.True(Active("GiftBoxPanel"));
+            Do("click CloseBtn");
+            Assert.False(Active("GiftBoxPanel"));
         }
 
         [Fact]
@@ -297,7 +299,7 @@ namespace Tests
             Do("call StartPanel GotoMode", "run 1", "call GamePanel PauseClick", "run 0.2", "call PausePanel showTool");
             Assert.True(Active("ToolPanel"));
             Assert.Equal(1, PlayerPrefs.GetInt("GuideThemePoint"));
-            Do("call TSUIController ShowConfirm 14");
+            Do("click BuyBtn");
             Assert.Equal(Key("CTBLT"), Of<TSConfirmPanel>().txt_Content.text);
             Do("click yesBtn", "run 1");
             Assert.False(Active("ConfirmPanel"));

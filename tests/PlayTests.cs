@@ -16,14 +16,14 @@ namespace Tests
         protected void Play()
         {
             Boot();
-            Do("run 3", "call StartPanel GotoMode", "run 1");
+            Do("run 3", "click btn_StartBtn", "run 1");
         }
 
         protected void Win(params string[] contacts)
         {
             Shoot();
             Do(contacts);
-            Do("hit EndPoint", "run 2");
+            Do("hit EndPoint", "run 3");
         }
 
         protected void Lose()
@@ -379,7 +379,7 @@ namespace Tests
         public void AHintCostsItsPriceAndShowsTheAngle()
         {
             Play();
-            Do("call GamePanel DoHintAction", "run 1");
+            Do("click btn_UseHint", "run 1");
             Assert.Equal(100, GM.GoldCount);
             Assert.False(GamePanelController.Instance.btn_UseHint.interactable);
             LevelInfoController level = LevelInfoController.instance;

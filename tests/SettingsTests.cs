@@ -247,7 +247,7 @@ namespace Tests
             Assert.Equal(new[] { "social: leaderboard shown", "social: achievements shown" }, AskedFor("social: "));
             WinFirstLevel();
             Assert.Contains("social: score 2 reported to YOUR_LEADERBOARD_ID", EngineHost.Asked);
-            Do("call TSUIController ShowLevelSelect 0", "run 1", "call LevelSelectPanel LeaderBoardBtnClick");
+            Do("call TSUIController ShowLevelSelect 0", "run 1", "click ArchieveButton");
             Assert.Equal(2, AskedFor("social: leaderboard shown").Count);
             ADSController.Instance.bIsTaptap = true;
             Do("call LevelSelectPanel LeaderBoardBtnClick");

@@ -73,7 +73,7 @@ namespace Tests
         {
             Boot();
             Assert.Contains("firebase: event IntoMain", EngineHost.Asked);
-            Do("call StartPanel GotoMode", "run 0.6");
+            Do("click btn_StartBtn", "run 0.6");
             Assert.True(Active("GamePanel"));
             Assert.False(Active("StartPanel"));
             Assert.Equal(0, GameManager.Instance.currentLevel);

@@ -15,6 +15,8 @@ namespace UnityEngine.Events
         public void RemoveListener(UnityAction call) { listeners.Remove(call); }
         public void RemoveAllListeners() { listeners.Clear(); }
         public void Invoke() { foreach (UnityAction a in listeners.ToArray()) EngineHost.Guard(() => a()); }
+        // For the host: how many listeners the scene wired to the event.
+        public int ListenerCount { get { return listeners.Count; } }
     }
 
     public class UnityEvent<T0>
