@@ -178,7 +178,7 @@ namespace UnityEngine
         public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
     }
 
-    // An orthographic camera: 100 screen pixels to a world unit, the screen centre on the camera's position.
+    // An orthographic camera: one screen pixel to a world unit, the screen centre on the camera's position.
     public class Camera : Behaviour
     {
         public const float PixelsPerUnit = 1f;
