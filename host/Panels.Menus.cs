@@ -68,6 +68,7 @@ namespace Host
             OptionPropPanelController prop = optionProp.GetComponent<OptionPropPanelController>();
             prop.img_BlackBg.gameObject.AddComponent<GUIAnim>();
             prop.obj_ContentGroup.AddComponent<GUIAnim>().onMoveOutEnd.AddListener(prop.ClosePanel);
+            prop.Btn_Watchvideo.onClick.AddListener(prop.WatchVideoBtnClick);
 
             guide.GetComponent<GuidePanelController>().pages = Nodes(guide, "Guide", 3);
 

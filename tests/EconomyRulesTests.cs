@@ -117,12 +117,12 @@ namespace Tests
         }
 
         [Theory]
-        [InlineData("call GamePanel PauseClick", "PausePanel")]
-        [InlineData("call TSUIController ShowOptionProp", "OptionPropPanel")]
-        public void PauseAndPropPanelsPayFromTheSameDailyCount(string open, string panel)
+        [InlineData("call GamePanel PauseClick")]
+        [InlineData("call TSUIController ShowOptionProp")]
+        public void PauseAndPropPanelsPayFromTheSameDailyCount(string open)
         {
             Boot();
-            Do("call StartPanel GotoMode", "run 1", open, "run 0.5", "call " + panel + " WatchVideoBtnClick", "run 0.2");
+            Do("call StartPanel GotoMode", "run 1", open, "run 0.5", "click Btn_Watchvideo", "run 0.2");
             Assert.Equal(250, Gold);
             Assert.Equal(4, PlayerPrefs.GetInt("FreeCoinTime"));
             Assert.Equal("4", Of<GamePanelController>().txt_freecount.text);
@@ -154,7 +154,7 @@ namespace Tests
             });
             Boot();
             Assert.Equal(lightTheme, PlayerPrefs.GetInt("LightThemeEnabled"));
-            Do("call StartPanel ShowDailyGift", "run 0.5", "call DailyRewardPanel getRewardClick", "run 1.6");
+            Do("call StartPanel ShowDailyGift", "run 0.5", "click ChooseBtn", "run 1.6");
             Assert.Equal(gold, Gold);
             Assert.Equal(hintPrice, GM.i_HintPrice);
             Assert.Equal(claimed + 1, PlayerPrefs.GetInt("GetDailyReward"));

@@ -36,7 +36,7 @@ namespace Tests
         {
             Seed(() => PlayerPrefs.SetString("lights_last_level", "[5]"));
             Boot();
-            Do("call StartPanel GotoMode", "run 1", "call GamePanel DoHintAction");
+            Do("call StartPanel GotoMode", "run 1", "click btn_UseHint");
             Shoot();
             Do("hit Block_sawtooth_collider", "run 2", "call LosePanel RestartBtnClick", "run 1");
             Shoot();
