@@ -551,9 +551,7 @@ public class ADSController : MonoBehaviour
         long cur_ad_enable_level = TSAppEventTrackerController.Instance.GetLongRemoteConfigValueByKey("ad_enable_level");
         long cur_timeout_interstitial_all = TSAppEventTrackerController.Instance.GetLongRemoteConfigValueByKey("timeout_interstitial_all");
 
-        // This uses the interstitial instance. If no RequestInterstitial has run yet (no init, or
-        // no-ads purchased), interstitial is null here.
-        if (interstitial.IsLoaded() && (long)timeout_interstitial_all > cur_timeout_interstitial_all  && curLevel >= cur_ad_enable_level )
+        if (interstitial != null && interstitial.IsLoaded() && (long)timeout_interstitial_all > cur_timeout_interstitial_all  && curLevel >= cur_ad_enable_level )
         {
             Debug.Log("dbg  isADSStaticReady 3== chenggong");
             return true;

@@ -287,6 +287,20 @@ namespace Tests
             Assert.Equal(new[] { "error: the ball's collider is off" }, Errors);
         }
 
+        // Won before the ads are made at 3 s, with the ad roll passing: the interstitial not made yet
+        // counts as not loaded, and the win panel opens with its gold.
+        [Fact]
+        public void AWinBeforeTheAdsAreMadeOpensTheWinPanel()
+        {
+            Boot();
+            Do("click btn_StartBtn", "run 0.6");
+            Win();
+            Assert.Contains("firebase: event InterstitialAdNOReadyEvent interstitial_success=Eligible", EngineHost.Asked);
+            Assert.True(Active("WinPanel"));
+            Assert.Equal(210, GM.GoldCount);
+            Assert.Empty(Errors);
+        }
+
         [Fact]
         public void AWinSavesTheProgressAndNextOpensTheNextLevel()
         {
