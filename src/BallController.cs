@@ -96,9 +96,9 @@ public class BallController : MonoBehaviour, IBeginDragHandler, IDragHandler, IE
             }
             for (int i = 0; i < PathInArrow.Length; i++)
             {
-                // The scale builds on the current scale on every call, so repeated calls keep
-                // growing it; it is skipped entirely when the game is paused or slowed.
-                PathInArrow[i].transform.localScale = Vector3.one * 0.5f + PathInArrow[i].transform.localScale * value;
+                // The scale runs from 0.5 to 1.1 with the value; it is skipped entirely when the
+                // game is paused or slowed.
+                PathInArrow[i].transform.localScale = Vector3.one * 0.5f + Vector3.one * value;
             }
         }
     }

@@ -95,6 +95,9 @@ public class DebugColorController : MonoBehaviour
                 colorStr += colors[i].r + "," + colors[i].g + "," + colors[i].b + "#";
             }
         }
+        // Slots 10 and 11 repeat entry 1, as ApplyColor fills them.
+        colors[10] = colors[1];
+        colors[11] = colors[1];
         txt_Input.text = colorStr;
         for (int i = 0; i < colors.Length; i++)
         {

@@ -9,7 +9,7 @@ public class FingerEvent : MonoBehaviour {
 	float fingerCurrentY = 0;
 	float fingerSegmentX = 0;
 	float fingerSegmentY = 0;
-	float fingerActionSensitivity = Screen.width * 0.15f;
+	float fingerActionSensitivity = 0;
 	int fingerTouchState;
     /// <summary>
     /// Left at the default value 0, which marks the idle state.

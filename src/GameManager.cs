@@ -541,8 +541,9 @@ public class GameManager : MonoBehaviour {
                 {
                     // The per-level lose counters are keyed "LastLoseDate"+index and
                     // "TodayLoseCount"+index, with the zero-based level index. CheckForWin reads
-                    // and writes the same keys.
-                    PlayerPrefs.SetString("LastLoseDate" + i, _strTemp);
+                    // and writes the same keys. Yesterday's date makes the next loss the day's
+                    // first.
+                    PlayerPrefs.SetString("LastLoseDate" + i, string.Format("{0:yyyyMMdd}", DateTime.Now.AddDays(-1)));
                     PlayerPrefs.SetInt("TodayLoseCount" + i, 1);
                 }
 
@@ -574,7 +575,7 @@ public class GameManager : MonoBehaviour {
             PlayerPrefs.SetInt("TodayWinCount", 1);
             for (int i = 0; i < designLevel[0]; i++)
             {
-                PlayerPrefs.SetString("LastLoseDate" + i, _strTemp);
+                PlayerPrefs.SetString("LastLoseDate" + i, string.Format("{0:yyyyMMdd}", DateTime.Now.AddDays(-1)));
                 PlayerPrefs.SetInt("TodayLoseCount" + i, 1);
             }
 
@@ -2092,7 +2093,7 @@ public class GameManager : MonoBehaviour {
 		}
 		else if (count >= 4000 && count < 10000)
 		{
-			CollectingEffectController.Instance.CollectItem(count / 200, 100, gemColor);
+			CollectingEffectController.Instance.CollectItem(count / 200, 200, gemColor);
 		}
 
 		StartCoroutine(deletCollectingEffect());
@@ -2148,7 +2149,7 @@ public class GameManager : MonoBehaviour {
 			// so 50 gives 10 gems.
 			if (count == 500)
 			{
-				CollectingEffectController.Instance.CollectItemAtPosition(count / 50, pos, count / 50, gemColor);
+				CollectingEffectController.Instance.CollectItemAtPosition(count / 50, pos, 50, gemColor);
 			}
 			else
 			{

@@ -368,7 +368,7 @@ public class GamePanelController : MonoBehaviour {
                     btn_UseHint.image.sprite = HintImage50;
                     StartFlash();
                 }
-                else if (!btn_UseHint.image.sprite.name.Equals("item_btnhint_25") && GameManager.Instance.i_HintPrice == 25 && GameManager.Instance.i_HintPrice < 50)
+                else if (!btn_UseHint.image.sprite.name.Equals("item_btnhint_25") && GameManager.Instance.i_HintPrice >= 25 && GameManager.Instance.i_HintPrice < 50)
                 { // 判断为25, 25以下不动
                     btn_UseHint.image.sprite = HintImage25;
                     StartFlash();

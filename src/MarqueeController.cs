@@ -327,21 +327,22 @@ public class MarqueeController : MonoBehaviour
             }
         }
 
-        GetDisorderInts(rewardArr);
+        GetDisorderInts(testArr);
+        int testGoalIndex = 0;
         for (int i = 0; i < length; i++)
         {
-            if (rewardArr[i] == discountArr[0])
+            if (testArr[i] == discountArr[0])
             {
-                goalIndex = i;
+                testGoalIndex = i;
                 break;
             }
         }
 
-        Debug.Log("======================" + goalIndex + "================================");
+        Debug.Log("======================" + testGoalIndex + "================================");
         Debug.Log("==============================================================");
-        Debug.Log(string.Empty + rewardArr[0] + "---" + rewardArr[1] + "---" + rewardArr[2]);
-        Debug.Log(string.Empty + rewardArr[7] + "-------" + rewardArr[3]);
-        Debug.Log(string.Empty + rewardArr[6] + "---" + rewardArr[5] + "---" + rewardArr[4]);
+        Debug.Log(string.Empty + testArr[0] + "---" + testArr[1] + "---" + testArr[2]);
+        Debug.Log(string.Empty + testArr[7] + "-------" + testArr[3]);
+        Debug.Log(string.Empty + testArr[6] + "---" + testArr[5] + "---" + testArr[4]);
     }
 
     /// <summary>

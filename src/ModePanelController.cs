@@ -84,8 +84,8 @@ public class ModePanelController : MonoBehaviour {
 			countDownNum = (60 * 60) - diffTime;
 			// Stops any earlier loop before a new one starts, so the seconds are not counted
 			// twice.
-			StopCoroutine( StartUpdateCountDownText() );
-			StartCoroutine( StartUpdateCountDownText() );
+			StopCoroutine( "StartUpdateCountDownText" );
+			StartCoroutine( "StartUpdateCountDownText" );
 		}
 		else
 		{
@@ -121,8 +121,8 @@ public class ModePanelController : MonoBehaviour {
 
 
 		countDownNum = 60 * 60;
-		StopCoroutine( StartUpdateCountDownText() );
-		StartCoroutine( StartUpdateCountDownText() );
+		StopCoroutine( "StartUpdateCountDownText" );
+		StartCoroutine( "StartUpdateCountDownText" );
 	}
 
 	/// <summary>

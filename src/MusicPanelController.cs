@@ -79,6 +79,7 @@ public class MusicPanelController : MonoBehaviour
             m_BlackBg.MoveIn(GUIAnimSystem.eGUIMove.Self);
             m_Bg.MoveIn(GUIAnimSystem.eGUIMove.Self);
         }
+        isClose = false;
         StartCoroutine(closeSetting());
         showMusicList();
     }

@@ -117,13 +117,13 @@ public class PreciseShotController : MonoBehaviour
 			obj_Ball.GetComponent<RectTransform>().localRotation = Quaternion.Euler(0, 0,bc.fArrowRotateRangeMax -90*scale);
 
 			// Euler angles are read back in 0..360, so a negative minimum is checked as 360 plus
-			// that minimum.
-			if((tempRota.z >= 0 && tempRota.z <= bc.fArrowRotateRangeMax)
-			   || (tempRota.z >= 360+bc.fArrowRotateRangeMin && tempRota.z < 360))
+			// that minimum, and the turn direction is the shortest turn across 0.
+			if((obj_Ball.transform.eulerAngles.z >= 0 && obj_Ball.transform.eulerAngles.z <= bc.fArrowRotateRangeMax)
+			   || (obj_Ball.transform.eulerAngles.z >= 360+bc.fArrowRotateRangeMin && obj_Ball.transform.eulerAngles.z < 360))
 			{
 				if(GameManager.Instance.isCanShowArrow)
 				{
-					if(tempRota.z > obj_Ball.transform.eulerAngles.z)
+					if(Mathf.DeltaAngle(tempRota.z, obj_Ball.transform.eulerAngles.z) < 0)
 					{
 						AnimEvents.Instance.BallObject.GetComponent<Animator>().SetBool("AimAtRightAnimation", true);
 					}
@@ -137,7 +137,7 @@ public class PreciseShotController : MonoBehaviour
 			}
 			else
 			{
-				if(tempRota.z > obj_Ball.transform.eulerAngles.z)
+				if(Mathf.DeltaAngle(tempRota.z, obj_Ball.transform.eulerAngles.z) < 0)
 				{
 					AnimEvents.Instance.BallObject.GetComponent<Animator>().SetBool("AwaitLeftAnimation", true);
 				}
@@ -160,8 +160,8 @@ public class PreciseShotController : MonoBehaviour
 				obj_Ball.GetComponent<RectTransform>().localRotation = Quaternion.Euler(0, 0,bc.fArrowRotateRangeMin +90*scale);
 			}
 
-			if(tempRota.z <= bc.fArrowRotateRangeMax &&
-			   tempRota.z >= bc.fArrowRotateRangeMin)
+			if(obj_Ball.transform.eulerAngles.z <= bc.fArrowRotateRangeMax &&
+			   obj_Ball.transform.eulerAngles.z >= bc.fArrowRotateRangeMin)
 			{
 				if(GameManager.Instance.isCanShowArrow)
 				{

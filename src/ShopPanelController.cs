@@ -150,6 +150,7 @@ public class ShopPanelController : MonoBehaviour {
     }
 
     public void chooseShopClick(int type) {
+        itemType = type;
         chooseShop(type);
     }
 

@@ -77,16 +77,14 @@ public class TipPanelController : MonoBehaviour {
     {
         if (eventType == ADD_DICOUNT)
         {
-            int price = GameManager.Instance.i_HintPrice;
-            // The old price is captured before the discount is applied; any discount other than
-            // 75, 50 or 25 leaves the price unchanged.
+            int price = PlayerPrefs.GetInt("ForeverHintPrice", 100);
+            // The old price is the permanent one, captured before the discount is applied; any
+            // discount other than 75, 50 or 25 leaves the price unchanged.
             Txt_discountPrice_Old.text = price.ToString() ;
             Obj_TipDiscount.transform.localScale = Vector3.one;
             if (discount == 75)
             {
                 Img_discount.sprite = spriteHint75;
-                // Writing the discounted price back into the game manager means a second call
-                // compounds, e.g. 100 becomes 75, then 56.
                 price = (int)(price * 0.75f);
             }
             else if (discount == 50)

@@ -1,5 +1,7 @@
 // The rules the level-play jobs rest on: level unlock and status, the resume rule, the day
 // rollover, coins per level, the hint price and the lose counters.
+using System.Collections.Generic;
+using Firebase.RemoteConfig;
 using UnityEngine;
 using Xunit;
 
@@ -155,6 +157,27 @@ namespace Tests
             Do("call LosePanel RestartBtnClick", "run 1");
             Win();
             Assert.Equal(0, GameManager.loseTime);
+        }
+
+        // The day's first loss on a level, after a first start or on a new day, rolls for an ad at
+        // the "first" rate, set here to always while the later rates are never.
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void TheDaysFirstLossRollsAtTheFirstRate(bool newDay)
+        {
+            if (!newDay) Play();
+            else
+            {
+                Seed(() => { Returning("[1]"); PlayerPrefs.SetString("LastLoginDate", Yesterday); });
+                Boot();
+            }
+            FirebaseRemoteConfig.SetDefaults(new Dictionary<string, object> { { "interstitial_failure_first", 1.0 }, { "interstitial_failure_second", 0.0 },
+                { "interstitial_failure_others", 0.0 }, { "ad_enable_level", 5.0 }, { "timeout_interstitial_all", 180.0 } });
+            Lose();
+            Assert.Contains("firebase: event InterstitialAdNOReadyEvent interstitial_failure=Eligible", EngineHost.Asked);
+            Assert.True(Active("LosePanel"));
+            Assert.Empty(Errors);
         }
     }
 }

@@ -221,6 +221,7 @@ namespace UnityEngine
         internal float resumeTime;
         internal Coroutine waitFor;
         internal bool done;
+        internal string methodName;
     }
 
     public class YieldInstruction { }
@@ -238,7 +239,7 @@ namespace UnityEngine
         public static void print(object message) { Debug.Log(message); }
 
         public Coroutine StartCoroutine(IEnumerator routine) { return EngineHost.StartCoroutine(this, routine); }
-        public Coroutine StartCoroutine(string methodName, object value)
+        public Coroutine StartCoroutine(string methodName, object value = null)
         {
             MethodInfo m = EngineHost.FindMethod(GetType(), methodName, value != null);
             if (m == null || !typeof(IEnumerator).IsAssignableFrom(m.ReturnType))
@@ -247,8 +248,11 @@ namespace UnityEngine
                 return null;
             }
             IEnumerator routine = (IEnumerator)m.Invoke(this, m.GetParameters().Length == 1 ? new[] { value } : null);
-            return StartCoroutine(routine);
+            Coroutine co = StartCoroutine(routine);
+            co.methodName = methodName;
+            return co;
         }
+        public void StopCoroutine(string methodName) { EngineHost.StopCoroutines(this, c => c.methodName == methodName); }
         public void StopCoroutine(IEnumerator routine) { EngineHost.StopCoroutines(this, c => c.routine == routine); }
         public void StopCoroutine(Coroutine routine) { EngineHost.StopCoroutines(this, c => c == routine); }
 
