@@ -165,7 +165,11 @@ public class ADSController : MonoBehaviour
             ADS_VUNGLE_EXTRA_INTERCENT_IOS     = TAPTAP_ADS_VUNGLE_EXTRA_INTERCENT_IOS;
         }
         // Initialize the Google Mobile Ads SDK.
+#if UNITY_IOS
+        string appId = ADS_ID_IOS;
+#else
         string appId = ADS_ID_ANDROID;
+#endif
 
         MobileAds.SetiOSAppPauseOnBackground(true);
         MobileAds.Initialize(appId);
@@ -199,7 +203,11 @@ public class ADSController : MonoBehaviour
     {
         yield return 1;
         // Initialize the Google Mobile Ads SDK.
+#if UNITY_IOS
+        string appId = ADS_ID_IOS;
+#else
         string appId = ADS_ID_ANDROID;
+#endif
 
         MobileAds.SetiOSAppPauseOnBackground(true);
         MobileAds.Initialize(appId);
@@ -257,9 +265,14 @@ public class ADSController : MonoBehaviour
     {
         VungleInterstitialMediationExtras extras = new VungleInterstitialMediationExtras();
 
+#if UNITY_IOS
+        extras.SetAllPlacements(new string[] { ADS_VUNGLE_EXTRA_INTERSTITIAL_IOS });
+#else
         extras.SetAllPlacements(new string[] { ADS_VUNGLE_EXTRA_INTERSTITIAL_ANDROID });
+#endif
 
         return new AdRequest.Builder()
+            .AddMediationExtras(extras)
             .Build();
     }
 
@@ -268,9 +281,14 @@ public class ADSController : MonoBehaviour
         // the mediationExtra object must be created every time an ad is required
         VungleRewardedVideoMediationExtras extras = new VungleRewardedVideoMediationExtras();
 
+#if UNITY_IOS
+        extras.SetAllPlacements(new string[] { ADS_VUNGLE_EXTRA_INTERCENT_IOS });
+#else
         extras.SetAllPlacements(new string[] { ADS_VUNGLE_EXTRA_INTERCENT_ANDROID });
+#endif
 
         return new AdRequest.Builder()
+            .AddMediationExtras(extras)
             .Build();
     }
 
@@ -280,7 +298,11 @@ public class ADSController : MonoBehaviour
         // bought. The purchase check itself also sets didGetBanner.
         if (!didGetBanner && !IsNoAdsInAppPurchased())
         {
+#if UNITY_IOS
+            string adUnitId = ADS_ADUNIT_BANNER_IOS;
+#else
             string adUnitId = ADS_ADUNIT_BANNER_ANDROID;
+#endif
 
             // Clean up banner before reusing
             if (this.bannerView != null)
@@ -303,7 +325,11 @@ public class ADSController : MonoBehaviour
 
     private void RequestNativeAd()
     {
+#if UNITY_IOS
+        string adUnitId = ADS_ADUNIT_NATIVE_IOS;
+#else
         string adUnitId = ADS_ADUNIT_NATIVE_ANDROID;
+#endif
 
         AdLoader adLoader = new AdLoader.Builder(adUnitId)
             .ForUnifiedNativeAd()
@@ -331,7 +357,11 @@ public class ADSController : MonoBehaviour
     {
         if (!IsNoAdsInAppPurchased())
         {
+#if UNITY_IOS
+            string adUnitId = ADS_ADUNIT_INSTERSTITIAL_VIDEO_IOS;
+#else
             string adUnitId = ADS_ADUNIT_INSTERSTITIAL_VIDEO_ANDROID;
+#endif
             // Clean up interstitial ad before creating a new one.
             if (this.interstitial != null)
             {
@@ -359,7 +389,11 @@ public class ADSController : MonoBehaviour
         if (!IsNoAdsInAppPurchased())
         {
             // Get Ad Unit ID
+#if UNITY_IOS
+            string adUnitId = ADS_ADUNIT_REWARDED_IOS;
+#else
             string adUnitId = ADS_ADUNIT_REWARDED_ANDROID;
+#endif
 
             // Load the rewarded video ad with the request.
             this.rewardBasedVideo.LoadAd(this.CreateRewardedAdRequest(), adUnitId);

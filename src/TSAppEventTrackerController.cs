@@ -202,12 +202,13 @@ public class TSAppEventTrackerController : MonoBehaviour
         // PlayerPrefs flag that makes the id event go to Facebook at most once per install; "na"
         // means it has not been sent yet.
         string sendGaid = PlayerPrefs.GetString("SendGaid", "na");
+        // GaidOrIDFA is filled by the async advertising id callback, or stored by it on an earlier
+        // start; while it is empty nothing is sent and the flag stays unset.
+        GaidOrIDFA = PlayerPrefs.GetString("GaidOrIDFA", GaidOrIDFA);
 
-        if (sendGaid.Equals("na"))
+        if (sendGaid.Equals("na") && GaidOrIDFA != string.Empty)
         {
             fbLogEventDic = new Dictionary<string, object>();
-            // GaidOrIDFA is filled by the async advertising id callback, so this can still be
-            // empty if that callback has not returned.
             fbLogEventDic.Add("GaidOrIDFA", GaidOrIDFA);
             Facebook.Unity.FB.LogAppEvent("GaidOrIDFA", null, fbLogEventDic);
             PlayerPrefs.SetString("SendGaid", "true");
@@ -303,7 +304,7 @@ public class TSAppEventTrackerController : MonoBehaviour
 
                     // Firebase
                     Parameter[] exampleParameters = {
-                        new Parameter(GaidOrIDFA, GaidOrIDFA)
+                        new Parameter("GaidOrIDFA", GaidOrIDFA)
                     };
                     FirebaseAnalytics.LogEvent("GaidOrIDFA", exampleParameters);
                     PlayerPrefs.SetString("GaidOrIDFA", GaidOrIDFA);
@@ -638,9 +639,8 @@ public class TSAppEventTrackerController : MonoBehaviour
                 {
                     Dictionary<string, string> afPrice = new Dictionary<string, string>();
                     afPrice.Add("af_currency", "USD");
-                    // double.ToString uses the current culture, so the decimal separator in the
-                    // revenue string follows the device locale.
-                    afPrice.Add("af_revenue", price.ToString());
+                    // The revenue is written with a '.' decimal separator whatever the device locale.
+                    afPrice.Add("af_revenue", price.ToString(System.Globalization.CultureInfo.InvariantCulture));
                     afPrice.Add("af_quantity", "1");
                     AppsFlyer.trackRichEvent("af_add_to_cart", afPrice);
                 }
@@ -649,7 +649,7 @@ public class TSAppEventTrackerController : MonoBehaviour
                 {
                     fbLogEventDic = new Dictionary<string, object>();
                     fbLogEventDic.Add("af_currency", "USD");
-                    fbLogEventDic.Add("af_revenue", price.ToString());
+                    fbLogEventDic.Add("af_revenue", price.ToString(System.Globalization.CultureInfo.InvariantCulture));
                     fbLogEventDic.Add("af_quantity", "1");
                     // Facebook takes a float, so the price loses precision beyond about seven
                     // significant digits.
@@ -665,7 +665,7 @@ public class TSAppEventTrackerController : MonoBehaviour
                 {
                     Dictionary<string, string> afPrice = new Dictionary<string, string>();
                     afPrice.Add("af_currency", "USD");
-                    afPrice.Add("af_revenue", price.ToString());
+                    afPrice.Add("af_revenue", price.ToString(System.Globalization.CultureInfo.InvariantCulture));
                     afPrice.Add("af_quantity", "1");
                     AppsFlyer.trackRichEvent("af_purchase", afPrice);
                 }
@@ -675,7 +675,7 @@ public class TSAppEventTrackerController : MonoBehaviour
                 {
                     fbLogEventDic = new Dictionary<string, object>();
                     fbLogEventDic.Add("af_currency", "USD");
-                    fbLogEventDic.Add("af_revenue", price.ToString());
+                    fbLogEventDic.Add("af_revenue", price.ToString(System.Globalization.CultureInfo.InvariantCulture));
                     fbLogEventDic.Add("af_quantity", "1");
                     Facebook.Unity.FB.LogPurchase((float)(price), "USD", fbLogEventDic);
                 }

@@ -213,8 +213,9 @@ public class TSSoundController : MonoBehaviour
         if (soundStatus == 1)
         {
             mainAudioSource.volume = 0.3f;
-            // Each call schedules its own resume; overlapping ducks end at the first timer to
-            // fire, so volume can come back to 1 before a later, longer clip ends.
+            // A later duck replaces the earlier one's resume, so the volume comes back when the
+            // latest clip ends.
+            CancelInvoke("ResumeMainVol");
             Invoke("ResumeMainVol", waitTime);
         }
     }

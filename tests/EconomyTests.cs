@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using GoogleMobileAds.Api;
 using UnityEngine;
@@ -69,7 +70,12 @@ namespace Tests
             Assert.Equal(200, Gold);
 
             UnityPurchasing.ApprovePurchasesForTest(true);
-            Do("call ShopPanel BuyItem 99", "run 0.2");
+            // Bought where the locale writes decimals with a comma: the revenue still reads 0.99.
+            CultureInfo culture = CultureInfo.CurrentCulture, comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+            comma.NumberFormat.NumberDecimalSeparator = ",";
+            CultureInfo.CurrentCulture = comma;
+            try { Do("call ShopPanel BuyItem 99", "run 0.2"); } finally { CultureInfo.CurrentCulture = culture; }
+            Assert.Contains("appsflyer: event af_purchase af_currency=USD, af_revenue=0.99, af_quantity=1", EngineHost.Asked);
             Assert.Equal(700, PlayerPrefs.GetInt("GoldCount"));
             Assert.Equal(LocalizationService.Instance.GetTextByKey_1("GetCoin", "500"), Tip);
             Assert.Equal(0, PlayerPrefs.GetInt("NoAdsInAppBought"));

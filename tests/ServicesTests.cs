@@ -84,6 +84,9 @@ namespace Tests
             Run(3);
             string[] requests = { "ads: banner load", "ads: interstitial load", "ads: rewarded video load" };
             Assert.Equal(noAds ? 0 : 3, requests.Count(r => AskedFor(r).Any()));
+            // The interstitial and rewarded requests carry their Vungle placements.
+            Assert.Equal(!noAds, AskedFor("ads: interstitial load YOUR_ADMOB_INTERSTITIAL_UNIT_ID_ANDROID with placements YOUR_VUNGLE_INTERSTITIAL_PLACEMENT_ANDROID").Any()
+                && AskedFor("ads: rewarded video load YOUR_ADMOB_REWARDED_UNIT_ID_ANDROID with placements YOUR_VUNGLE_REWARDED_PLACEMENT_ANDROID").Any());
             Assert.False(ADSController.Instance.isADSRewardVideoReady());
             Run(3);
             Assert.Equal(!noAds, ADSController.Instance.isADSRewardVideoReady());

@@ -1,9 +1,10 @@
-// Stand-in for the Google Mobile Ads SDK (GoogleMobileAds.Api, .Common, .Api.Mediation.Vungle)
+// Stand-in for the Google Mobile Ads SDK (GoogleMobileAds.Api, .Common, .Api.Mediation[.Vungle])
 // and its mediation test suite: the calls ADSController, WinPanelController, LosePanelController
 // and GameManager make (not the real SDK; no ad service is contacted). Loads succeed unless a test
 // sets MobileAds.FailLoadsForTest; every event is raised from the frame loop.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 namespace GoogleMobileAds.Api
@@ -24,9 +25,10 @@ namespace GoogleMobileAds.Api
         }
 
         /// <summary>Answers a load on the next frame: answer(true) loaded, answer(false) no fill.</summary>
-        internal static void AnswerLoad(string what, string adUnitId, Func<bool> gone, Action<bool> answer)
+        internal static void AnswerLoad(string what, string adUnitId, AdRequest request, Func<bool> gone, Action<bool> answer)
         {
-            EngineHost.Record("ads: " + what + " load " + adUnitId);
+            EngineHost.Record("ads: " + what + " load " + adUnitId
+                + string.Concat(request.mediationExtras.Select(e => " with placements " + string.Join(",", e.placements))));
             bool fail = FailLoadsForTest;
             EngineHost.Post(() =>
             {
@@ -44,15 +46,26 @@ namespace GoogleMobileAds.Api
 
     public class AdRequest
     {
-        private AdRequest()
+        internal readonly List<Mediation.MediationExtras> mediationExtras;
+
+        private AdRequest(List<Mediation.MediationExtras> mediationExtras)
         {
+            this.mediationExtras = mediationExtras;
         }
 
         public class Builder
         {
+            private readonly List<Mediation.MediationExtras> mediationExtras = new List<Mediation.MediationExtras>();
+
+            public Builder AddMediationExtras(Mediation.MediationExtras extras)
+            {
+                mediationExtras.Add(extras);
+                return this;
+            }
+
             public AdRequest Build()
             {
-                return new AdRequest();
+                return new AdRequest(mediationExtras);
             }
         }
     }
@@ -103,7 +116,7 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request)
         {
-            MobileAds.AnswerLoad("banner", adUnitId, () => destroyed, ok =>
+            MobileAds.AnswerLoad("banner", adUnitId, request, () => destroyed, ok =>
             {
                 if (ok) OnAdLoaded?.Invoke(this, EventArgs.Empty);
                 else OnAdFailedToLoad?.Invoke(this, MobileAds.NoFill);
@@ -138,7 +151,7 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request)
         {
-            MobileAds.AnswerLoad("interstitial", adUnitId, () => destroyed, ok =>
+            MobileAds.AnswerLoad("interstitial", adUnitId, request, () => destroyed, ok =>
             {
                 loaded = ok;
                 if (ok) OnAdLoaded?.Invoke(this, EventArgs.Empty);
@@ -217,7 +230,7 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request, string adUnitId)
         {
-            MobileAds.AnswerLoad("rewarded video", adUnitId, () => false, ok =>
+            MobileAds.AnswerLoad("rewarded video", adUnitId, request, () => false, ok =>
             {
                 loaded = ok;
                 if (ok) OnAdLoaded?.Invoke(this, EventArgs.Empty);
@@ -322,7 +335,7 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request)
         {
-            MobileAds.AnswerLoad("native", adUnitId, () => false, ok =>
+            MobileAds.AnswerLoad("native", adUnitId, request, () => false, ok =>
             {
                 if (ok) OnUnifiedNativeAdLoaded?.Invoke(this, new UnifiedNativeAdEventArgs { nativeAd = new UnifiedNativeAd() });
                 else OnAdFailedToLoad?.Invoke(this, MobileAds.NoFill);
@@ -434,22 +447,29 @@ namespace GoogleMobileAds.Common
     }
 }
 
-namespace GoogleMobileAds.Api.Mediation.Vungle
+namespace GoogleMobileAds.Api.Mediation
 {
-    public class VungleInterstitialMediationExtras
+    // A mediation network's settings (here its placements); they reach the network with the
+    // request they are added to.
+    public abstract class MediationExtras
     {
+        internal string[] placements = new string[0];
+
         public void SetAllPlacements(string[] placements)
         {
-            EngineHost.Record("ads: vungle interstitial placements " + string.Join(",", placements));
+            this.placements = placements;
         }
     }
+}
 
-    public class VungleRewardedVideoMediationExtras
+namespace GoogleMobileAds.Api.Mediation.Vungle
+{
+    public class VungleInterstitialMediationExtras : MediationExtras
     {
-        public void SetAllPlacements(string[] placements)
-        {
-            EngineHost.Record("ads: vungle rewarded placements " + string.Join(",", placements));
-        }
+    }
+
+    public class VungleRewardedVideoMediationExtras : MediationExtras
+    {
     }
 }
 
