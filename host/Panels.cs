@@ -79,6 +79,8 @@ namespace Host
             c.HintImage75.name = "item_btnhint_75";
             c.HintImage50.name = "item_btnhint_50";
             c.HintImage25.name = "item_btnhint_25";
+            // The hint button shows the full-price sprite until a sale changes it.
+            c.btn_UseHint.image.sprite = c.HintImage100;
             GameObject slider = Node(game, "SliderMove");
             PreciseShotController shot = Add<PreciseShotController>(slider);
             shot.SlideArea.AddComponent<Rigidbody2D>();

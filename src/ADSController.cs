@@ -475,6 +475,7 @@ public class ADSController : MonoBehaviour
             this.localGoldPos = goldPos;
             if (this.rewardBasedVideo.IsLoaded())
             {
+                GameManager.Instance.waitForAds = true;
                 this.rewardBasedVideo.Show();
             }
             else

@@ -32,6 +32,8 @@ public class GameManager : MonoBehaviour {
 	public int[] s_aLastLevel = {1};
 	public List<int[]> s_aLevelStars = new List<int[]>();
 	public List<int[]> s_aLevelStatus = new List<int[]>();
+	// The level's status before the last win saved the new one; the win panel pays the coins above it.
+	public int iLevelStatusBeforeWin = -1;
 
 	public int[] designLevel = { 40 };
 
@@ -654,6 +656,7 @@ public class GameManager : MonoBehaviour {
 		}
 
 		i_HintSale_time = Int64.Parse(PlayerPrefs.GetString("HintScaleTime", "0"));
+		if (i_HintSale_time > 0) i_HintPrice = Math.Min(i_HintPrice, PlayerPrefs.GetInt("HintSalePrice", i_HintPrice));
 
 		LANGUAGE_TYPE = PlayerPrefs.GetInt("CurrentLanguageType", -1);
 		if (LANGUAGE_TYPE == -1)
@@ -1121,11 +1124,13 @@ public class GameManager : MonoBehaviour {
             {
 				UnityEngine.Debug.Log("xzz waitForRating 通过rate回到游戏界面");
                 waitForRating = false;
+                showWakeupAds = false;
             }
             else if (waitForShare)
             {
 				UnityEngine.Debug.Log("xzz waitForShare share");
                 waitForShare = false;
+                showWakeupAds = false;
                 OnNativeShareSuccess("Success");
             }
             else if (waitForAds)
@@ -1179,11 +1184,13 @@ public class GameManager : MonoBehaviour {
             {
 				UnityEngine.Debug.Log("xzz waitForRating 通过rate回到游戏界面");
                 waitForRating = false;
+                showWakeupAds = false;
             }
             else if (waitForShare)
             {
 				UnityEngine.Debug.Log("xzz waitForShare share");
                 waitForShare = false;
+                showWakeupAds = false;
                 OnNativeShareSuccess("Success");
             }
             else if (waitForAds)
@@ -1715,6 +1722,7 @@ public class GameManager : MonoBehaviour {
 		GamePanelController.Instance.HintCD.color = hintCDColor;
         if (bIsWin)
         {
+            iLevelStatusBeforeWin = s_aLevelStatus[currentChapter][currentLevel];
             Instance.UpdateScores();
 			#region Ads
 			loseTime = 0;
@@ -2276,6 +2284,8 @@ public class GameManager : MonoBehaviour {
 
 		PlayerPrefs.SetString("HintScaleTime", i_HintSale_time.ToString());
 		if (hintPrice < i_HintPrice) i_HintPrice = hintPrice;
+		// The sale price is kept with its end time, so a restart during the sale keeps it.
+		PlayerPrefs.SetInt("HintSalePrice", i_HintPrice);
 	}
 
 	public void ShowGoldGroup()

@@ -449,7 +449,7 @@ public class TSUIController : MonoBehaviour
 
     public void UpdateMusic()
     {
-        int iIsMusicOn = PlayerPrefs.GetInt("MusicType", 1);
+        int iIsMusicOn = GameManager.MUSIC_TYPE;
         TSSoundController.Instance.mainAudioSource.clip = Resources.Load<AudioClip>("music/music" + iIsMusicOn);
         TSSoundController.Instance.mainAudioSource.Play();
     }

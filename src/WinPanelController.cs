@@ -340,9 +340,9 @@ public class WinPanelController : MonoBehaviour
 
     public void showPassIcon()
     {
-        // This value is the baseline that changePassIcon compares against 0.6 s later. Statuses
-        // are -1, 0/1 and 2; any other value leaves the icons as they are.
-        iStatus = GameManager.Instance.s_aLevelStatus[0][GameManager.Instance.currentLevel];
+        // The status before this win is the baseline that changePassIcon compares against 0.6 s
+        // later. Statuses are -1, 0/1 and 2; any other value leaves the icons as they are.
+        iStatus = GameManager.Instance.iLevelStatusBeforeWin;
 
         if (iStatus == -1)
         {

@@ -159,6 +159,10 @@ namespace Tests
             Assert.Equal(hintPrice, GM.i_HintPrice);
             Assert.Equal(claimed + 1, PlayerPrefs.GetInt("GetDailyReward"));
             Assert.Equal(claimed == 2, long.Parse(PlayerPrefs.GetString("HintScaleTime", "0")) > Now);
+            // A restart during the sale keeps its price.
+            Boot();
+            Assert.Equal(hintPrice, GM.i_HintPrice);
+            Assert.Empty(Errors);
         }
 
         [Theory]

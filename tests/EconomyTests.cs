@@ -112,10 +112,12 @@ namespace Tests
             GamePanelController game = Of<GamePanelController>();
             Assert.True(game.Btn_Watchvideo.interactable);
             RewardBasedVideoAd.HoldShowForTest = true;
-            Do("click Btn_Watchvideo", "run 0.2");
+            Do("click Btn_Watchvideo", "run 0.2", "focus off", "run 11", "focus on");
             RewardBasedVideoAd.Instance.FinishForTest(false);
             Run(0.2f);
             Assert.Equal(200, Gold);
+            // The return from the video is not a wake-up.
+            Assert.DoesNotContain(EngineHost.Asked, a => a.Contains("interstitial_wakeup"));
             Assert.Equal(5, PlayerPrefs.GetInt("FreeCoinTime"));
 
             RewardBasedVideoAd.HoldShowForTest = false;
@@ -261,6 +263,10 @@ namespace Tests
             Assert.Equal(0, PlayerPrefs.GetInt("MusicType"));
             Assert.Equal("music0", TSSoundController.Instance.mainAudioSource.clip.name);
             Assert.False(Active("MusicPanel"));
+            // A try-out plays the track without saving it.
+            Do("call StartPanel OpenMusic", "call MusicPanel buyMusicView 1", "call MusicPanel tryOutMusicClick");
+            Assert.Equal("music1", TSSoundController.Instance.mainAudioSource.clip.name);
+            Assert.Equal(0, PlayerPrefs.GetInt("MusicType"));
         }
 
         [Fact]

@@ -229,6 +229,13 @@ namespace Tests
             Assert.Equal(2, (int)Saved("lights_level_status")[0][0]);
             WinPanelController win = Get<WinPanelController>("WinPanel");
             Assert.Contains(win.WinText.text, win.WinStr2.Select(Text));
+            // 10 gold for the win, then 100 for each new coin; a replay pays the win alone.
+            Do("run 3");
+            Assert.Equal(410, GM.GoldCount);
+            Do("click btn_RestartBtn", "run 1.5");
+            Win();
+            Do("run 3");
+            Assert.Equal(420, GM.GoldCount);
             Assert.Empty(Errors);
         }
 

@@ -205,8 +205,10 @@ namespace Tests
             Boot();
             WinFirstLevel();
             int gold = GameManager.Instance.GoldCount;
-            Do("call WinPanel ShowShare", "focus off", "focus on");
+            Do("call WinPanel ShowShare", "focus off", "run 11", "focus on");
             Assert.Equal(gold + 100, GameManager.Instance.GoldCount);
+            // The return from the share is not a wake-up.
+            Assert.DoesNotContain(EngineHost.Asked, a => a.Contains("interstitial_wakeup"));
             Assert.Equal(Today, PlayerPrefs.GetString("LastShareDate"));
             Assert.Equal(Vector3.zero, Commands.Find("obj_FirstShare").transform.localScale);
             Do("call WinPanel ShowShare", "focus off", "focus on");
