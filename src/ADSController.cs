@@ -920,8 +920,8 @@ public class ADSController : MonoBehaviour
         yield return null;
         // A missing "UseSound" preference counts as 1 (sound on). Any other value keeps everything
         // muted after the ad.
-        int muteStatus = PlayerPrefs.GetInt("UseSound", 1);
-        if (muteStatus == 1)
+        int soundStatus = PlayerPrefs.GetInt("UseSound", 1);
+        if (soundStatus == 1)
         {
             TSSoundController.Instance.MuteAllSound(false);
         }
