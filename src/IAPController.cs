@@ -79,11 +79,11 @@ public class IAPController : MonoBehaviour, IStoreListener {
         // Set up our IExtensionProvider
         this.extensions = extensions;
 
-        foreach (Product productIdentifier in controller.products.all)
+        foreach (Product product in controller.products.all)
         {
-            if (productIdentifier.availableToPurchase)
+            if (product.availableToPurchase)
             {
-                string[] strArray = new string[] { productIdentifier.metadata.localizedTitle, productIdentifier.metadata.localizedDescription, productIdentifier.metadata.isoCurrencyCode, productIdentifier.metadata.localizedPrice.ToString(), productIdentifier.metadata.localizedPriceString };
+                string[] strArray = new string[] { product.metadata.localizedTitle, product.metadata.localizedDescription, product.metadata.isoCurrencyCode, product.metadata.localizedPrice.ToString(), product.metadata.localizedPriceString };
             }
         }
     }
