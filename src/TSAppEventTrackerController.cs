@@ -653,8 +653,7 @@ public class TSAppEventTrackerController : MonoBehaviour
                     fbLogEventDic.Add("af_quantity", "1");
                     // Facebook takes a float, so the price loses precision beyond about seven
                     // significant digits.
-                    float _price = (float)(price);
-                    Facebook.Unity.FB.LogAppEvent(AppEventName.AddedToCart, _price, fbLogEventDic);
+                    Facebook.Unity.FB.LogAppEvent(AppEventName.AddedToCart, (float)(price), fbLogEventDic);
                 }
             }
             else if (stage == LOG_PURCHASE_END)
