@@ -427,7 +427,7 @@ public class TSAppEventTrackerController : MonoBehaviour
         byte[] seed = new byte[4];
         // Only the 32-bit seed comes from the cryptographic generator; the characters come from
         // System.Random, so two calls with the same seed produce the same string.
-        RandomNumberGenerator rnd = (RandomNumberGenerator)
+        RandomNumberGenerator rnd =
                                     new RNGCryptoServiceProvider();
         rnd.GetBytes(seed);
         // Generate random using cryptographic seed.
