@@ -156,7 +156,7 @@ public class BallController : MonoBehaviour, IBeginDragHandler, IDragHandler, IE
         // iMaxRang of 1 or less still gives 1.
         for (int i = 0; i < randNum; i++)
         {
-            GameObject _temp = GameObject.Instantiate(Block_reflect) as GameObject;
+            GameObject _temp = GameObject.Instantiate(Block_reflect);
             _temp.transform.parent = BlockParent.transform;
             _temp.transform.localScale = new Vector3(UnityEngine.Random.Range(1f, 8f), UnityEngine.Random.Range(1f, 4f), 1);
             _temp.transform.localPosition = new Vector3(zhangaiPoints[2].transform.localPosition.x, UnityEngine.Random.Range(1f, 700f), 0);
@@ -165,7 +165,7 @@ public class BallController : MonoBehaviour, IBeginDragHandler, IDragHandler, IE
         randNum = UnityEngine.Random.Range(1, iMaxRang);
         for (int i = 0; i < randNum; i++)
         {
-            GameObject _temp = GameObject.Instantiate(Block_reflect) as GameObject;
+            GameObject _temp = GameObject.Instantiate(Block_reflect);
             _temp.transform.parent = BlockParent.transform;
             _temp.transform.localScale = new Vector3(UnityEngine.Random.Range(1f, 8f), UnityEngine.Random.Range(1f, 6f), 1);
             _temp.transform.localPosition = new Vector3(zhangaiPoints[1].transform.localPosition.x, UnityEngine.Random.Range(1f, 700f), 0);
@@ -174,7 +174,7 @@ public class BallController : MonoBehaviour, IBeginDragHandler, IDragHandler, IE
         randNum = UnityEngine.Random.Range(1, iMaxRang);
         for (int i = 0; i < randNum; i++)
         {
-            GameObject _temp = GameObject.Instantiate(Block_reflect) as GameObject;
+            GameObject _temp = GameObject.Instantiate(Block_reflect);
             _temp.transform.parent = BlockParent.transform;
             _temp.transform.localScale = new Vector3(UnityEngine.Random.Range(1f, 8f), UnityEngine.Random.Range(1f, 4f), 1);
             _temp.transform.localPosition = new Vector3(UnityEngine.Random.Range(1f, 700f), zhangaiPoints[0].transform.localPosition.y, 0);
@@ -183,7 +183,7 @@ public class BallController : MonoBehaviour, IBeginDragHandler, IDragHandler, IE
         randNum = UnityEngine.Random.Range(1, iMaxRang);
         for (int i = 0; i < randNum; i++)
         {
-            GameObject _temp = GameObject.Instantiate(Block_reflect) as GameObject;
+            GameObject _temp = GameObject.Instantiate(Block_reflect);
             _temp.transform.parent = BlockParent.transform;
             _temp.transform.localScale = new Vector3(UnityEngine.Random.Range(1f, 8f), UnityEngine.Random.Range(1f, 4f), 1);
             _temp.transform.localPosition = new Vector3(UnityEngine.Random.Range(-700, 700f), zhangaiPoints[3].transform.localPosition.y, 0);
@@ -201,7 +201,7 @@ public class BallController : MonoBehaviour, IBeginDragHandler, IDragHandler, IE
         int blockSizeScale2 = 10;  //随机步长个数
         for (int i = 0; i < randNum; i++)
         {
-            GameObject _temp = UnityEngine.Random.Range(0, 2) == 0 ? GameObject.Instantiate(Block_reflect) as GameObject: GameObject.Instantiate(Block_sawtooth) as GameObject;
+            GameObject _temp = UnityEngine.Random.Range(0, 2) == 0 ? GameObject.Instantiate(Block_reflect): GameObject.Instantiate(Block_sawtooth);
             _temp.transform.parent = BlockParent.transform;
             // Each block sits within 450 units either side of its anchor point along x, on the
             // anchor's y; zhangaiPoints2 needs at least 6 entries.
@@ -218,7 +218,7 @@ public class BallController : MonoBehaviour, IBeginDragHandler, IDragHandler, IE
         randNum = UnityEngine.Random.Range(0, iMaxRang);
         for (int i = 0; i < randNum; i++)
         {
-            GameObject _temp = UnityEngine.Random.Range(0, 2) == 0 ? GameObject.Instantiate(Block_reflect) as GameObject : GameObject.Instantiate(Block_sawtooth) as GameObject;
+            GameObject _temp = UnityEngine.Random.Range(0, 2) == 0 ? GameObject.Instantiate(Block_reflect) : GameObject.Instantiate(Block_sawtooth);
             _temp.transform.parent = BlockParent.transform;
             _temp.transform.localPosition = new Vector3(UnityEngine.Random.Range(zhangaiPoints2[1].transform.localPosition.x - 450f, zhangaiPoints2[1].transform.localPosition.x + 450f), zhangaiPoints2[1].transform.localPosition.y, 0);
             _temp.transform.localScale = new Vector3(1, 1, 1);
@@ -230,7 +230,7 @@ public class BallController : MonoBehaviour, IBeginDragHandler, IDragHandler, IE
         randNum = UnityEngine.Random.Range(0, iMaxRang);
         for (int i = 0; i < randNum; i++)
         {
-            GameObject _temp = UnityEngine.Random.Range(0, 2) == 0 ? GameObject.Instantiate(Block_reflect) as GameObject : GameObject.Instantiate(Block_sawtooth) as GameObject;
+            GameObject _temp = UnityEngine.Random.Range(0, 2) == 0 ? GameObject.Instantiate(Block_reflect) : GameObject.Instantiate(Block_sawtooth);
             _temp.transform.parent = BlockParent.transform;
             _temp.transform.localPosition = new Vector3(UnityEngine.Random.Range(zhangaiPoints2[2].transform.localPosition.x - 450f, zhangaiPoints2[2].transform.localPosition.x + 450f), zhangaiPoints2[2].transform.localPosition.y, 0);
             _temp.transform.localScale = new Vector3(1, 1, 1);
@@ -242,7 +242,7 @@ public class BallController : MonoBehaviour, IBeginDragHandler, IDragHandler, IE
         randNum = UnityEngine.Random.Range(0, iMaxRang);
         for (int i = 0; i < randNum; i++)
         {
-            GameObject _temp = UnityEngine.Random.Range(0, 2) == 0 ? GameObject.Instantiate(Block_reflect) as GameObject : GameObject.Instantiate(Block_sawtooth) as GameObject;
+            GameObject _temp = UnityEngine.Random.Range(0, 2) == 0 ? GameObject.Instantiate(Block_reflect) : GameObject.Instantiate(Block_sawtooth);
             _temp.transform.parent = BlockParent.transform;
             _temp.transform.localPosition = new Vector3(UnityEngine.Random.Range(zhangaiPoints2[3].transform.localPosition.x - 450f, zhangaiPoints2[3].transform.localPosition.x + 450f), zhangaiPoints2[3].transform.localPosition.y, 0);
             _temp.transform.localScale = new Vector3(1, 1, 1);
@@ -254,7 +254,7 @@ public class BallController : MonoBehaviour, IBeginDragHandler, IDragHandler, IE
         randNum = UnityEngine.Random.Range(0, iMaxRang);
         for (int i = 0; i < randNum; i++)
         {
-            GameObject _temp = UnityEngine.Random.Range(0, 2) == 0 ? GameObject.Instantiate(Block_reflect) as GameObject : GameObject.Instantiate(Block_sawtooth) as GameObject;
+            GameObject _temp = UnityEngine.Random.Range(0, 2) == 0 ? GameObject.Instantiate(Block_reflect) : GameObject.Instantiate(Block_sawtooth);
             _temp.transform.parent = BlockParent.transform;
             _temp.transform.localPosition = new Vector3(UnityEngine.Random.Range(zhangaiPoints2[4].transform.localPosition.x - 450f, zhangaiPoints2[4].transform.localPosition.x + 450f), zhangaiPoints2[4].transform.localPosition.y, 0);
             _temp.transform.localScale = new Vector3(1, 1, 1);
@@ -266,7 +266,7 @@ public class BallController : MonoBehaviour, IBeginDragHandler, IDragHandler, IE
         randNum = UnityEngine.Random.Range(0, iMaxRang);
         for (int i = 0; i < randNum; i++)
         {
-            GameObject _temp = UnityEngine.Random.Range(0, 2) == 0 ? GameObject.Instantiate(Block_reflect) as GameObject : GameObject.Instantiate(Block_sawtooth) as GameObject;
+            GameObject _temp = UnityEngine.Random.Range(0, 2) == 0 ? GameObject.Instantiate(Block_reflect) : GameObject.Instantiate(Block_sawtooth);
             _temp.transform.parent = BlockParent.transform;
             _temp.transform.localPosition = new Vector3(UnityEngine.Random.Range(zhangaiPoints2[5].transform.localPosition.x - 450f, zhangaiPoints2[5].transform.localPosition.x + 450f), zhangaiPoints2[5].transform.localPosition.y, 0);
             _temp.transform.localScale = new Vector3(1, 1, 1);

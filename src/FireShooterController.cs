@@ -28,7 +28,7 @@ public class FireShooterController : MonoBehaviour {
 	public void ShootFireBullet(){
 		
 		// The bullet is spawned as a sibling, so copying localPosition places it at the shooter.
-		GameObject c = Object.Instantiate (obj_FireBullet,transform.parent) as GameObject;
+		GameObject c = Object.Instantiate (obj_FireBullet,transform.parent);
 		c.transform.localPosition = transform.localPosition;
 		// Placed first among siblings so it draws behind them.
 		c.transform.SetAsFirstSibling ();

@@ -341,13 +341,13 @@ public class SawToothSharpController : MonoBehaviour
         // DivideByZeroException; a remainder leaves a gap.
         for (int i = 0; i < (realWidth - 6) / m_sawWidth; i++)
         {
-            GameObject tempSaw = Instantiate(m_sawTooth, Vector3.zero, Quaternion.identity) as GameObject;
+            GameObject tempSaw = Instantiate(m_sawTooth, Vector3.zero, Quaternion.identity);
             tempSaw.transform.SetParent(upObject.transform, false);
             tempSaw.transform.localScale = new Vector3(1, 1, 1);
             tempSaw.transform.localPosition = new Vector3(-realWidth / 2 + 3 + m_sawWidth * i, 0, 0);
 
 
-            GameObject tempSaw2 = Instantiate(m_sawTooth, Vector3.zero, Quaternion.identity) as GameObject;
+            GameObject tempSaw2 = Instantiate(m_sawTooth, Vector3.zero, Quaternion.identity);
             tempSaw2.transform.SetParent(downObject.transform, false);
             tempSaw2.transform.localScale = new Vector3(1, 1, 1);
             tempSaw2.transform.Rotate(new Vector3(0, 0, 180));
@@ -359,7 +359,7 @@ public class SawToothSharpController : MonoBehaviour
         // Vertical edges also step by m_sawWidth; m_sawHeight is not used for spacing.
         for (int i = 0; i < (realHeight - 6) / m_sawWidth; i++)
         {
-            GameObject tempSaw = Instantiate(m_sawTooth, Vector3.zero, Quaternion.identity) as GameObject;
+            GameObject tempSaw = Instantiate(m_sawTooth, Vector3.zero, Quaternion.identity);
             tempSaw.transform.SetParent(leftObject.transform, false);
             tempSaw.transform.localScale = new Vector3(1, 1, 1);
             tempSaw.transform.Rotate(new Vector3(0, 0, 90));
@@ -368,7 +368,7 @@ public class SawToothSharpController : MonoBehaviour
             tempSaw.transform.localPosition = new Vector3(0, realHeight / 2 - 3 - m_sawWidth * i - m_sawWidth, 0);
 
 
-            GameObject tempSaw2 = Instantiate(m_sawTooth, Vector3.zero, Quaternion.identity) as GameObject;
+            GameObject tempSaw2 = Instantiate(m_sawTooth, Vector3.zero, Quaternion.identity);
             tempSaw2.transform.SetParent(rightObject.transform, false);
             tempSaw2.transform.localScale = new Vector3(1, 1, 1);
             tempSaw2.transform.Rotate(new Vector3(0, 0, -90));

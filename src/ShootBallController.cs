@@ -121,7 +121,7 @@ public class ShootBallController : MonoBehaviour {
             this.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
             // The game-over particles are parented to the ball's parent, so they survive when this
             // object is deactivated just after.
-            ParticleSystem obj = (ParticleSystem)Instantiate(ps_Gameover, transform.parent);
+            ParticleSystem obj = Instantiate(ps_Gameover, transform.parent);
             obj.startColor = GameDataController.Instance.GetCurrThemeColor((int)GameManager.GetCurrentColorKey.BALL);
             obj.transform.localPosition = transform.localPosition;
             this.gameObject.SetActive(false);
@@ -178,7 +178,7 @@ public class ShootBallController : MonoBehaviour {
                     TSSoundController.Instance.PlaySound(TSSoundController.SOUND_TYPE.PICKUP);
                 }
             }
-            ParticleSystem obj = (ParticleSystem)Instantiate(ps_Collision, transform.parent);
+            ParticleSystem obj = Instantiate(ps_Collision, transform.parent);
             obj.startColor = GameDataController.Instance.GetCurrThemeColor((int)GameManager.GetCurrentColorKey.BALL);
             obj.transform.localPosition = transform.localPosition;
             // Sets the parent again even though Instantiate already used transform.parent.
@@ -187,7 +187,7 @@ public class ShootBallController : MonoBehaviour {
         if (other.collider.tag.Equals("Block_sawtooth_collider") || other.collider.tag.Equals("FireEmitter")) {
             GetComponent<Rigidbody2D>().velocity = Vector2.zero;
             GameManager.Instance.isShowWin = true;
-            ParticleSystem obj = (ParticleSystem)Instantiate(ps_Gameover, transform.parent);
+            ParticleSystem obj = Instantiate(ps_Gameover, transform.parent);
             obj.startColor = GameDataController.Instance.GetCurrThemeColor((int)GameManager.GetCurrentColorKey.BALL);
             obj.transform.localPosition = transform.localPosition;
             this.gameObject.SetActive(false);
