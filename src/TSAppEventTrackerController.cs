@@ -432,15 +432,15 @@ public class TSAppEventTrackerController : MonoBehaviour
         rnd.GetBytes(seed);
         // Generate random using cryptographic seed.
         System.Random random = new System.Random(BitConverter.ToInt32(seed, 0));
-        string input = null;
+        string result = null;
         string chars = custom;
         if (useNum) { chars += "0123456789"; }
         if (useLow) { chars += "abcdefghijklmnopqrstuvwxyz"; }
         if (useUpp) { chars += "ABCDEFGHIJKLMNOPQRSTUVWXYZ"; }
         if (useSpe) { chars += "!\"#$%&'()*+,-./:;<=>?@[\\]^_`{|}~"; }
         for (int i = 0; i < length; i++)
-            input += chars.Substring(random.Next(0, chars.Length), 1);
-        return input;
+            result += chars.Substring(random.Next(0, chars.Length), 1);
+        return result;
     }
 
     /// <summary>
