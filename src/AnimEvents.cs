@@ -37,7 +37,7 @@ public class AnimEvents : MonoBehaviour
 
     public void hideBall()
     {
-        Color c1 = GameDataController.Instance.GetCurrThemeColor(3);
+        Color c1 = GameDataController.Instance.GetCurrThemeColor((int)GameManager.GetCurrentColorKey.BALL);
 
         // Alpha 0 hides the ball while keeping the theme's RGB values.
         GameObject.Find("centerball").GetComponent<UnityEngine.UI.Image>().color = new Color(c1.r, c1.g, c1.b, 0);

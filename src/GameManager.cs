@@ -857,7 +857,7 @@ public class GameManager : MonoBehaviour {
 				// none is found, the level-select screen opens on the last value of level.
 				for (int i = 0; i < cnt; i++) 
 				{
-					if (s_aLevelStatus [cc] [i] != 2) {
+					if (s_aLevelStatus [cc] [i] != COIN_STATUS_0) {
 						level = i;
 						isAllDone = false;
 						break;

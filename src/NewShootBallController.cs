@@ -50,7 +50,7 @@ public class NewShootBallController : MonoBehaviour
         // Speed that OnCollisionExit2D restores after the ball leaves a Logo collider.
         constantSpeed = 75;
         rigi = this.GetComponent<Rigidbody2D>();
-        tempColor=GameDataController.Instance.GetCurrThemeColor(3);
+        tempColor=GameDataController.Instance.GetCurrThemeColor((int)GameManager.GetCurrentColorKey.BALL);
         GetComponent<Image>().color = tempColor;
         aimObj.GetComponent<Image >().color = tempColor;
         Trail.materials[0].SetColor("_TintColor", tempColor);
@@ -192,7 +192,7 @@ public class NewShootBallController : MonoBehaviour
             }
 
             ParticleSystem tempPs = Instantiate(ps_Collision, this.transform.parent);
-            tempPs.startColor= GameDataController.Instance.GetCurrThemeColor(3);
+            tempPs.startColor= GameDataController.Instance.GetCurrThemeColor((int)GameManager.GetCurrentColorKey.BALL);
             tempPs.transform.localPosition = this.transform.localPosition;
             // Parent is set again after Instantiate, so the effect stays with the ball's parent.
             tempPs.transform.parent = this.transform.parent;
@@ -212,7 +212,7 @@ public class NewShootBallController : MonoBehaviour
         this.GetComponent<Rigidbody2D>().velocity =  Vector2.zero;
         //播放动画
         ParticleSystem tempPs = Instantiate(ps_Gameover, this.transform.parent);
-        tempPs.startColor= GameDataController.Instance.GetCurrThemeColor(3);
+        tempPs.startColor= GameDataController.Instance.GetCurrThemeColor((int)GameManager.GetCurrentColorKey.BALL);
         tempPs.transform.localPosition = this.transform.localPosition;
         // The ball is hidden rather than destroyed so the Invoke below still runs; DoGameOver
         // destroys it later.
@@ -341,7 +341,7 @@ public class NewShootBallController : MonoBehaviour
             }
         }
         ParticleSystem tempPs = Instantiate(ps_Collision, this.transform.parent);
-        tempPs.startColor= GameDataController.Instance.GetCurrThemeColor(3);
+        tempPs.startColor= GameDataController.Instance.GetCurrThemeColor((int)GameManager.GetCurrentColorKey.BALL);
         tempPs.transform.localPosition = this.transform.localPosition;
         tempPs.transform.parent = this.transform.parent;
         #endregion
