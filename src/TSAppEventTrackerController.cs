@@ -303,10 +303,10 @@ public class TSAppEventTrackerController : MonoBehaviour
                     AppsFlyer.trackRichEvent("GaidOrIDFA", afLogEventDic);
 
                     // Firebase
-                    Parameter[] exampleParameters = {
+                    Parameter[] gaidParameters = {
                         new Parameter("GaidOrIDFA", GaidOrIDFA)
                     };
-                    FirebaseAnalytics.LogEvent("GaidOrIDFA", exampleParameters);
+                    FirebaseAnalytics.LogEvent("GaidOrIDFA", gaidParameters);
                     PlayerPrefs.SetString("GaidOrIDFA", GaidOrIDFA);
                 }
             }
@@ -625,7 +625,7 @@ public class TSAppEventTrackerController : MonoBehaviour
     {
         if (bIsGoogleOK || Facebook.Unity.FB.IsInitialized)
         {
-            Parameter[] examplePrice = {
+            Parameter[] priceParameters = {
             new Parameter(
               FirebaseAnalytics.ParameterValue, price),
             new Parameter(
@@ -633,7 +633,7 @@ public class TSAppEventTrackerController : MonoBehaviour
         };
             if (stage == LOG_PURCHASE_START)
             {
-                FirebaseAnalytics.LogEvent(FirebaseAnalytics.EventBeginCheckout, examplePrice);
+                FirebaseAnalytics.LogEvent(FirebaseAnalytics.EventBeginCheckout, priceParameters);
                 // AppsflyEr
                 if (bIsGoogleOK)
                 {
@@ -658,7 +658,7 @@ public class TSAppEventTrackerController : MonoBehaviour
             }
             else if (stage == LOG_PURCHASE_END)
             {
-                FirebaseAnalytics.LogEvent(FirebaseAnalytics.EventEcommercePurchase, examplePrice);
+                FirebaseAnalytics.LogEvent(FirebaseAnalytics.EventEcommercePurchase, priceParameters);
                 // AppsflyEr
                 if (bIsGoogleOK)
                 {
@@ -874,7 +874,7 @@ public class TSAppEventTrackerController : MonoBehaviour
                 // stored.
                 GaidOrIDFA = PlayerPrefs.GetString("GaidOrIDFA");
 
-                Parameter[] examplePara = {
+                Parameter[] para = {
                         new Parameter("SecondLogin", GaidOrIDFA)
                 };
 
@@ -883,7 +883,7 @@ public class TSAppEventTrackerController : MonoBehaviour
                 {
                     // Unlike the other stages, the Firebase event here is sent only when Play
                     // services are available.
-                    FirebaseAnalytics.LogEvent("SecondLogin", examplePara);
+                    FirebaseAnalytics.LogEvent("SecondLogin", para);
                     afLogEventDic = new Dictionary<string, string>();
                     afLogEventDic.Add("SecondLogin", GaidOrIDFA);
                     AppsFlyer.trackRichEvent("SecondLogin", afLogEventDic);
