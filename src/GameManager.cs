@@ -949,8 +949,8 @@ public class GameManager : MonoBehaviour {
 				}
 				else
 				{
-					int _f = PlayerPrefs.GetInt("AlreadyBuyToday", 0);
-					if (_f == 0)
+					int alreadyBuyToday = PlayerPrefs.GetInt("AlreadyBuyToday", 0);
+					if (alreadyBuyToday == 0)
 					{
 						if (iStartPanelGiftShowCount < 3)
 						{
@@ -1563,11 +1563,11 @@ public class GameManager : MonoBehaviour {
 		// The status value comes from the level's coin result and is kept only when it beats the
 		// stored one. Start() treats a status of 2 as a finished level when it looks for the first
 		// unfinished level.
-		int newStar = LevelInfoController.instance.GetLevelCoinStatus();
-		TSAppEventTrackerController.Instance.LogEventBehavior(TSAppEventTrackerController.LOG_LEVEL_END, string.Empty, (currentLevel + 1).ToString(), newStar.ToString());
-		if (newStar > tempArr[currentLevel])
+		int newStatus = LevelInfoController.instance.GetLevelCoinStatus();
+		TSAppEventTrackerController.Instance.LogEventBehavior(TSAppEventTrackerController.LOG_LEVEL_END, string.Empty, (currentLevel + 1).ToString(), newStatus.ToString());
+		if (newStatus > tempArr[currentLevel])
 		{
-			tempArr[currentLevel] = newStar;
+			tempArr[currentLevel] = newStatus;
 			s_aLevelStatus[currentChapter] = tempArr;
 		}
 	}
@@ -2253,8 +2253,7 @@ public class GameManager : MonoBehaviour {
 
 	public int GetFreeCoinTime()
 	{
-		int ii = PlayerPrefs.GetInt("FreeCoinTime", 0);
-		return ii;
+		return PlayerPrefs.GetInt("FreeCoinTime", 0);
 	}
 
 	public void SubDailyReward()
