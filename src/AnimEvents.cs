@@ -37,9 +37,9 @@ public class AnimEvents : MonoBehaviour
 
     public void hideBall()
     {
-        Color c1 = GameDataController.Instance.GetCurrThemeColor((int)GameManager.GetCurrentColorKey.BALL);
+        Color ballColor = GameDataController.Instance.GetCurrThemeColor((int)GameManager.GetCurrentColorKey.BALL);
 
         // Alpha 0 hides the ball while keeping the theme's RGB values.
-        GameObject.Find("centerball").GetComponent<UnityEngine.UI.Image>().color = new Color(c1.r, c1.g, c1.b, 0);
+        GameObject.Find("centerball").GetComponent<UnityEngine.UI.Image>().color = new Color(ballColor.r, ballColor.g, ballColor.b, 0);
     }
 }

@@ -383,8 +383,8 @@ public class BallController : MonoBehaviour, IBeginDragHandler, IDragHandler, IE
         // never depends on drag length.
         _ball.GetComponent<Rigidbody2D>().AddForce(goTransform.up * 5000);
 
-        GameObject _pos = GameObject.FindGameObjectWithTag("EndPoint");
-        _pos.GetComponent<LookRotate>().other = _ball.transform;
+        GameObject endPoint = GameObject.FindGameObjectWithTag("EndPoint");
+        endPoint.GetComponent<LookRotate>().other = _ball.transform;
 
         // Locks touch until something else turns it back on, which sends later presses to pause or
         // special-level handling.

@@ -28,16 +28,16 @@ public class FireShooterController : MonoBehaviour {
 	public void ShootFireBullet(){
 		
 		// The bullet is spawned as a sibling, so copying localPosition places it at the shooter.
-		GameObject c = Object.Instantiate (obj_FireBullet,transform.parent);
-		c.transform.localPosition = transform.localPosition;
+		GameObject bullet = Object.Instantiate (obj_FireBullet,transform.parent);
+		bullet.transform.localPosition = transform.localPosition;
 		// Placed first among siblings so it draws behind them.
-		c.transform.SetAsFirstSibling ();
-		c.GetComponent<UnityEngine.UI.Image> ().color = GameDataController.Instance.GetCurrThemeColor ((int)TEAM_THEME_COLOR_TYPE.BACKGROUND);
+		bullet.transform.SetAsFirstSibling ();
+		bullet.GetComponent<UnityEngine.UI.Image> ().color = GameDataController.Instance.GetCurrThemeColor ((int)TEAM_THEME_COLOR_TYPE.BACKGROUND);
 
 		// f_Speed is a force magnitude applied along the shooter's up, not a velocity.
-		c.GetComponent<Rigidbody2D>().AddForce(transform.up * f_Speed);
+		bullet.GetComponent<Rigidbody2D>().AddForce(transform.up * f_Speed);
 		// The bullet prefab needs Image, Rigidbody2D and DestroyGameObject components.
-		c.GetComponent <DestroyGameObject>().delay = f_DestoryBulletTime;
+		bullet.GetComponent <DestroyGameObject>().delay = f_DestoryBulletTime;
 	}
 	 
 

@@ -205,8 +205,8 @@ public List<GameObject> list_moveBlock = new List<GameObject>();
         GameObject go = GameObject.Find("BlockParent");
         for (int i = 0; i < go.transform.childCount; i++)
         {
-            GameObject go1 = go.transform.GetChild(i).gameObject;
-            iTween.ScaleTo(go1, iTween.Hash("local", true, "scale", Vector3.zero, "time", 0.3f, "easetype", iTween.EaseType.easeOutCubic));
+            GameObject block = go.transform.GetChild(i).gameObject;
+            iTween.ScaleTo(block, iTween.Hash("local", true, "scale", Vector3.zero, "time", 0.3f, "easetype", iTween.EaseType.easeOutCubic));
         }
         for (int i = 0; i < obj_Coins.Length; i++)
         {

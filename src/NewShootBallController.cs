@@ -131,8 +131,8 @@ public class NewShootBallController : MonoBehaviour
         {
             SwitchProperty m_SwitchProperty = other.GetComponent<SwitchProperty>();
             GamePanelController.Instance.DoActionSwitch(m_SwitchProperty.str_SwitchName);
-            GameObject gameObject= GameObject.FindGameObjectWithTag("Level");
-            LevelInfoController obj_LevelInfo = gameObject.GetComponent<LevelInfoController>();
+            GameObject levelObject= GameObject.FindGameObjectWithTag("Level");
+            LevelInfoController obj_LevelInfo = levelObject.GetComponent<LevelInfoController>();
             int I_switchCount = obj_LevelInfo.obj_Switchs.Length;
             //開關機制在這
             if (I_switchCount > 1)
@@ -150,8 +150,8 @@ public class NewShootBallController : MonoBehaviour
         if (other.tag.Equals("Switch_type"))
         {
             //開關機制在這
-            GameObject gameObject = GameObject.FindGameObjectWithTag("Level");
-            LevelInfoController obj_LevelInfo = gameObject.GetComponent<LevelInfoController>();
+            GameObject levelObject = GameObject.FindGameObjectWithTag("Level");
+            LevelInfoController obj_LevelInfo = levelObject.GetComponent<LevelInfoController>();
             SwitchProperty m_SwitchProperty = other.GetComponent<SwitchProperty>();
             GamePanelController.Instance.DoActionSwitchWithController(m_SwitchProperty.str_SwitchName, obj_LevelInfo);
             int I_switchCount = obj_LevelInfo.obj_Switchs.Length;
