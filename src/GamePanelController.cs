@@ -852,7 +852,7 @@ public class GamePanelController : MonoBehaviour {
                 TSAppEventTrackerController.Instance.LogEventStaticAds(TSAppEventTrackerController.LOG_STATICADS_ELIGIBLE, "interstitial_pause");
                 if (ADSController.Instance.isADSStaticReady())
                 {
-                    ADSController.Instance.ShowInterstitialAD(7, "interstitial_pause");
+                    ADSController.Instance.ShowInterstitialAD(ADSController.TYPE_PAUSE, "interstitial_pause");
                 }
             }
         }
@@ -914,7 +914,7 @@ public class GamePanelController : MonoBehaviour {
     {
         if (ADSController.Instance.isADSRewardVideoReady())
         {
-            ADSController.Instance.ShowVideoAds(5, "rewarded_gaming");
+            ADSController.Instance.ShowVideoAds(ADSController.TYPE_GAMING_FREEVEDIO, "rewarded_gaming");
         }
     }
 

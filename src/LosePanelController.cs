@@ -180,7 +180,7 @@ public class LosePanelController : MonoBehaviour
 	{
 		GameManager.Instance.isShowWin = false;
 		ADSController.Instance.HidehNativeAds();
-		TSUIController.Instance.ShowConfirm(10,string.Empty);
+		TSUIController.Instance.ShowConfirm(TSConfirmPanel.CONFIRM_TYPE_SKIPLEVEL,string.Empty);
 	}
 
 	IEnumerator StartBackToLevel()

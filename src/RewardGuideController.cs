@@ -154,7 +154,7 @@ public class RewardGuideController : MonoBehaviour
 			{
 				if (ADSController.Instance.isADSRewardVideoReady ()) 
 				{
-					ADSController.Instance.ShowVideoAds (13, "rewarded_closeforced", GetCoin, GiftObject.transform.position);
+					ADSController.Instance.ShowVideoAds (ADSController.TYPE_REWARD_GUIDE_FORCE, "rewarded_closeforced", GetCoin, GiftObject.transform.position);
 					ShowBtnGroup(2);
 					// The day is recorded only after the video is actually requested, so a failed
 					// ad-ready check leaves the offer open.
@@ -172,7 +172,7 @@ public class RewardGuideController : MonoBehaviour
 	{
 		if (iIndex == 2) {
 			if (ADSController.Instance.isADSRewardVideoReady ()) {
-				ADSController.Instance.ShowVideoAds (12, "rewarded_closeshop", GetCoin, GiftObject.transform.position);
+				ADSController.Instance.ShowVideoAds (ADSController.TYPE_REWARD_GUIDE, "rewarded_closeshop", GetCoin, GiftObject.transform.position);
 				PlayerPrefs.SetString ("LastRewardGuide", String.Format ("{0:yyyyMMdd}", DateTime.Now));
 			} else {
 				GameManager.Instance.AddGoldCollectIPositionType (GiftObject.transform.position, GetCoin);

@@ -164,10 +164,10 @@ public class SettingPanelController : MonoBehaviour
             // Cancels before scheduling so turning on twice leaves one set of notifications.
             TSNotification.Instance.CancelAll();
             TSNotification.Instance.InitNoti();
-            TSNotification.Instance.CreateLocalNotificationById(1);
-            TSNotification.Instance.CreateLocalNotificationById(3);
-            TSNotification.Instance.CreateLocalNotificationById(2);
-            TSNotification.Instance.CreateLocalNotificationById(5);
+            TSNotification.Instance.CreateLocalNotificationById(TSNotification.DAILY_GIFT);
+            TSNotification.Instance.CreateLocalNotificationById(TSNotification.DAILY_CALL);
+            TSNotification.Instance.CreateLocalNotificationById(TSNotification.TIMELIMIT_GIFT);
+            TSNotification.Instance.CreateLocalNotificationById(TSNotification.DAILY_REWARD);
         }
         else
         {

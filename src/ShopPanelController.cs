@@ -179,7 +179,7 @@ public class ShopPanelController : MonoBehaviour {
         if (ADSController.Instance.isADSRewardVideoReady() && GameManager.Instance.GetFreeCoinTime() > 0) {
             // Requests a reward video. Both conditions are checked again here because the button
             // state can be stale.
-            ADSController.Instance.ShowVideoAds(14, "watchfreevideo", 50, Vector3.zero);
+            ADSController.Instance.ShowVideoAds(ADSController.TYPE_FREE_VIDEO, "watchfreevideo", 50, Vector3.zero);
         }
     }
 

@@ -513,7 +513,7 @@ public class StartPanelController : MonoBehaviour
     public void ShowRate()
     {
         TSSoundController.Instance.PlaySound(TSSoundController.SOUND_TYPE.CLICK);
-        TSUIController.Instance.ShowConfirm(7);
+        TSUIController.Instance.ShowConfirm(TSConfirmPanel.CONFIRM_TYPE_FOLLOWFB);
     }
 
     //跳转到分享的应用
