@@ -24,7 +24,7 @@ public class CreditsPanelController : MonoBehaviour {
 	void OnEnable(){
 		m_BlackBg.MoveIn ();
 		// Every enable creates a new credits copy; closeClick is what destroys it.
-		Credit = Instantiate (CreditsObject) as GameObject;
+		Credit = Instantiate (CreditsObject);
 		Credit.GetComponent<RectTransform> ().SetParent (this.transform, false);
 		tempVec = Credit.transform.localPosition;
 		// Starts 300 units above the prefab's own position.

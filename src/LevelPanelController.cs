@@ -545,7 +545,7 @@ public class LevelPanelController : MonoBehaviour {
 
 	public void DisplayBeatenLevelHalo(Transform trans)
 	{
-		GameObject GOHalo = Instantiate(obj_Halo, trans) as GameObject;
+		GameObject GOHalo = Instantiate(obj_Halo, trans);
 		GOHalo.transform.localPosition = Vector3.zero;
 		Transform[] lightingTrans = GOHalo.GetComponentsInChildren<Transform>();
 		foreach (Transform childTrans in lightingTrans)

@@ -143,7 +143,7 @@ public class MusicPanelController : MonoBehaviour
     /// <param name="index">Index.</param>
     public void AddItem(int index, bool isMore)
     {
-        GameObject item = GameObject.Instantiate(itemObject) as GameObject;
+        GameObject item = GameObject.Instantiate(itemObject);
 
         item.GetComponent<MusicCell>().cellType = index;
         item.GetComponent<MusicCell>().isMore = isMore;

@@ -328,7 +328,7 @@ public class StartPanelController : MonoBehaviour
     {
         // The ball is parented to the shoot position and put first among its siblings, so it draws
         // behind that point's other children.
-        obj_ShootBall = Instantiate(shootball, transform.parent) as GameObject;
+        obj_ShootBall = Instantiate(shootball, transform.parent);
         obj_ShootBall.transform.localPosition = tran_ShootPos.localPosition;
         obj_ShootBall.transform.parent = tran_ShootPos;
         obj_ShootBall.transform.SetAsFirstSibling();
