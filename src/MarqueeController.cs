@@ -350,26 +350,26 @@ public class MarqueeController : MonoBehaviour
     /// element stays where it started. With 8 elements this makes 7 swaps. One element is left
     /// unchanged. An empty array makes Next(1, 0) throw.
     /// </summary>
-    public static void GetDisorderInts(int[] byt)
+    public static void GetDisorderInts(int[] values)
     {
         int iPos = 1;
-        int n = byt.Length;
+        int n = values.Length;
 
         int j = 0;
 
         int iTemp = 0;
 
-        System.Random timeTem = new System.Random();
+        System.Random random = new System.Random();
 
         while (iPos != n)
         {
-            int k = timeTem.Next(iPos++, n);
+            int k = random.Next(iPos++, n);
 
-            iTemp = byt[j];
+            iTemp = values[j];
 
-            byt[j] = byt[k];
+            values[j] = values[k];
 
-            byt[k] = iTemp;
+            values[k] = iTemp;
 
             j++;//增大当前项
         }
@@ -516,7 +516,7 @@ public class MarqueeController : MonoBehaviour
         // Integer division happens before the conversion to float. With 51 steps, speed starts at
         // 43 / 2 = 21.
         float speed = (rollLocation.Count - 8) / 2;
-        float tt = 1.15f;
+        float speedStep = 1.15f;
         for (int p = 0; p < rollLocation.Count; p++)
         {
             ScrollKuang.transform.localPosition = objs_TargetPos[rollLocation[p]].transform.localPosition;
@@ -525,7 +525,7 @@ public class MarqueeController : MonoBehaviour
             // fourth, third and second to last steps.
             if (p < 15)
             {
-                speed -= tt;
+                speed -= speedStep;
             }
             else if (p > rollLocation.Count - 15)
             {
@@ -543,7 +543,7 @@ public class MarqueeController : MonoBehaviour
                 }
                 else
                 {
-                    speed += tt;
+                    speed += speedStep;
                 }
             }
 
@@ -604,19 +604,19 @@ public class MarqueeController : MonoBehaviour
         iTween.MoveTo(objs_MarqueeItems[goalIndex], iTween.Hash(new object[] { "easeType", iTween.EaseType.linear, "isLocal", true, "position", new Vector3(319f, -514f, 0f), "time", 0.4f, "oncomplete", "RecoverObj", "oncompletetarget", this.gameObject }));
         getRewardBg.transform.localScale = Vector3.zero;
     }
-    int saveMun;
+    int neighbourIndex;
     void RecoverObj() {
         objs_MarqueeItems[goalIndex].transform.localScale = Vector3.zero;
         // The winner was reparented to this transform, so it borrows a neighbour's parent to go
         // back. It uses the next card, or the previous one when it is the last of the 8.
         if (goalIndex >= 0 && goalIndex < (8 - 1/*最后一个物品不处理*/))
         {
-            saveMun = goalIndex + 1;
+            neighbourIndex = goalIndex + 1;
         }
         else {
-            saveMun = goalIndex - 1;
+            neighbourIndex = goalIndex - 1;
         }
-        objs_MarqueeItems[goalIndex].transform.SetParent(objs_MarqueeItems[saveMun].transform.parent);
+        objs_MarqueeItems[goalIndex].transform.SetParent(objs_MarqueeItems[neighbourIndex].transform.parent);
         // A sibling index of 8 puts the card at or past the end of its parent's children. The
         // frame is then raised above the cards and parked off-screen at x = 1470.
         objs_MarqueeItems[goalIndex].transform.SetSiblingIndex(8);

@@ -39,7 +39,7 @@ public class MarqueeItem : MonoBehaviour
     public void InitObjData(int objType) {
         int HintPrice = PlayerPrefs.GetInt("ForeverHintPrice", 100);
         // These are the percentage-off choices for timed discounts.
-        int[] n_HintPrice = new int[] { 75, 50, 25 };
+        int[] percentsOff = new int[] { 75, 50, 25 };
         HintObject.transform.localScale = Vector3.zero;
         HintText.transform.localScale = Vector3.zero;
         Light.transform.localScale = Vector3.zero;
@@ -141,10 +141,10 @@ public class MarqueeItem : MonoBehaviour
             HintObject.transform.localScale = Vector3.one;
             HintText.gameObject.transform.localScale = Vector3.one;
             RangeOff = Random.Range(0, 3);
-            HintText.text = "-" + n_HintPrice[RangeOff].ToString() + "%";
+            HintText.text = "-" + percentsOff[RangeOff].ToString() + "%";
             OldPrice.text = HintPrice.ToString();
             // Integer arithmetic truncates. At a price of 95 with 75% off, 95 * 25 / 100 = 23.
-            NewPrice.text = (HintPrice * (100 - n_HintPrice[RangeOff]) / 100).ToString();
+            NewPrice.text = (HintPrice * (100 - percentsOff[RangeOff]) / 100).ToString();
             ForeverText.text = "24H";
             ForeverText.color = GameDataController.Instance.GetCurrThemeColor((int)ColorChangeListener.COLOR_INDEX.BLUE_1);
             // Timed discounts hide the cell image and show only text.
@@ -155,9 +155,9 @@ public class MarqueeItem : MonoBehaviour
             HintText.gameObject.transform.localScale = Vector3.one;
             HintObject.transform.localScale = Vector3.one;
             RangeOff = Random.Range(0, 3);
-            HintText.text = "-" + n_HintPrice[RangeOff].ToString() + "%";
+            HintText.text = "-" + percentsOff[RangeOff].ToString() + "%";
             OldPrice.text = HintPrice.ToString();
-            NewPrice.text = (HintPrice * (100 - n_HintPrice[RangeOff]) / 100).ToString();
+            NewPrice.text = (HintPrice * (100 - percentsOff[RangeOff]) / 100).ToString();
             ForeverText.text = "1H";
             ForeverText.color = GameDataController.Instance.GetCurrThemeColor((int)ColorChangeListener.COLOR_INDEX.BLUE_1);
             obj_cellImage.transform.localScale = Vector3.zero;
@@ -167,9 +167,9 @@ public class MarqueeItem : MonoBehaviour
             HintText.gameObject.transform.localScale = Vector3.one;
             HintObject.transform.localScale = Vector3.one;
             RangeOff = Random.Range(0, 3);
-            HintText.text = "-" + n_HintPrice[RangeOff].ToString() + "%";
+            HintText.text = "-" + percentsOff[RangeOff].ToString() + "%";
             OldPrice.text = HintPrice.ToString();
-            NewPrice.text = (HintPrice * (100 - n_HintPrice[RangeOff]) / 100).ToString();
+            NewPrice.text = (HintPrice * (100 - percentsOff[RangeOff]) / 100).ToString();
             ForeverText.text = "15M";
             ForeverText.color = GameDataController.Instance.GetCurrThemeColor((int)ColorChangeListener.COLOR_INDEX.BLUE_1);
             obj_cellImage.transform.localScale = Vector3.zero;
