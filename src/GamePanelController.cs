@@ -484,9 +484,9 @@ public class GamePanelController : MonoBehaviour {
 
 	public void RefreshHintText(){
 		// This clamps the current price down to the permanent price and never raises it.
-		int tempfPrice = PlayerPrefs.GetInt ("ForeverHintPrice",100);
-		if (GameManager.Instance.i_HintPrice > tempfPrice) {
-			GameManager.Instance.i_HintPrice = tempfPrice;
+		int foreverPrice = PlayerPrefs.GetInt ("ForeverHintPrice",100);
+		if (GameManager.Instance.i_HintPrice > foreverPrice) {
+			GameManager.Instance.i_HintPrice = foreverPrice;
 		}
 		txt_HintPrice.text = GameManager.Instance.i_HintPrice.ToString();
 	}
@@ -534,14 +534,14 @@ public class GamePanelController : MonoBehaviour {
 
     public void DoSkipLevel()
     {
-        int chapterCurrent = GameManager.Instance.currentLevel;
+        int currLevel = GameManager.Instance.currentLevel;
         int currChapter = GameManager.Instance.currentChapter;
 
         // The skipped level is marked with status -1 and one star, and one more level is unlocked.
         // currentLevel then points at the newly unlocked one. For example, if lastLevel goes from
         // 5 to 6, currentLevel becomes 5.
-        GameManager.Instance.s_aLevelStatus[currChapter][chapterCurrent] = -1;
-        GameManager.Instance.s_aLevelStars[currChapter][chapterCurrent] = 1;
+        GameManager.Instance.s_aLevelStatus[currChapter][currLevel] = -1;
+        GameManager.Instance.s_aLevelStars[currChapter][currLevel] = 1;
         GameManager.Instance.s_aLastLevel[currChapter]++;
 
         // Progress is saved before the new level is loaded. A quit during the reload delay
@@ -842,12 +842,12 @@ public class GamePanelController : MonoBehaviour {
 
         if (!ADSController.Instance.IsNoAdsInAppPurchased())
         {
-            double tempIntDouble = TSAppEventTrackerController.Instance.GetDoubleRemoteConfigValueByKey("interstitial_pause_all");
+            double pauseAdChance = TSAppEventTrackerController.Instance.GetDoubleRemoteConfigValueByKey("interstitial_pause_all");
             int r = UnityEngine.Random.Range(0, 100);
             // The remote value is a probability from 0 to 1. For example, 0.3 means r of 0 to 29
             // qualifies, so about 30% of pauses show the ad. The eligible event is logged even
             // when no ad is ready.
-            if (r < (int)(tempIntDouble * 100))
+            if (r < (int)(pauseAdChance * 100))
             {
                 TSAppEventTrackerController.Instance.LogEventStaticAds(TSAppEventTrackerController.LOG_STATICADS_ELIGIBLE, "interstitial_pause");
                 if (ADSController.Instance.isADSStaticReady())
