@@ -128,9 +128,9 @@ public class PausePanelController : MonoBehaviour {
     TSSoundController.Instance.PlaySound(TSSoundController.SOUND_TYPE.CLICK_PAPER);
 
     // Any leftover trigger object from the current shot is removed before the level reloads.
-    GameObject go1 = GameObject.FindGameObjectWithTag("PlayerTrigger");
-    if (go1) {
-      Destroy(go1);
+    GameObject playerTrigger = GameObject.FindGameObjectWithTag("PlayerTrigger");
+    if (playerTrigger) {
+      Destroy(playerTrigger);
     }
 
     Time.timeScale = 1f;
@@ -181,9 +181,9 @@ public class PausePanelController : MonoBehaviour {
   }
 
   public void BackToLevel() {
-    GameObject go1 = GameObject.FindGameObjectWithTag("PlayerTrigger");
-    if (go1) {
-      Destroy(go1);
+    GameObject playerTrigger = GameObject.FindGameObjectWithTag("PlayerTrigger");
+    if (playerTrigger) {
+      Destroy(playerTrigger);
     }
 
     GameManager.loseTime = 0;

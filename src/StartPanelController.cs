@@ -208,20 +208,20 @@ public class StartPanelController : MonoBehaviour
         }
         else
         {
-            bool flag = true;
+            bool allCleared = true;
             // Looks for the first level whose status is not 2; the first such index is replayed.
             for (int i = 0; i < max; i++)
             {
                 if (GameManager.Instance.s_aLevelStatus[currChapter][i] != 2)
                 {
                     lastLv = i;
-                    flag = false;
+                    allCleared = false;
                     break;
                 }
             }
             // Every level has status 2, so a "WantMore" tip is shown with the level select instead
             // of starting a game.
-            if (flag)
+            if (allCleared)
             {
                 TSUIController.Instance.ShowTip(LocalizationService.Instance.GetTextByKey("WantMore"), true, -1);
                 TSUIController.Instance.ShowLevelSelect(lastLv);

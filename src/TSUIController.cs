@@ -208,8 +208,8 @@ public class TSUIController : MonoBehaviour
     /// </summary>
     public void ShowNewComer()
     {
-        Vector3 ss = StartPanelController.Instance.secondGiftBtn.transform.localScale;
-        if (ss != Vector3.zero)
+        Vector3 giftBtnScale = StartPanelController.Instance.secondGiftBtn.transform.localScale;
+        if (giftBtnScale != Vector3.zero)
             NewComerPanel.SetActive(true);
     }
 
@@ -449,15 +449,15 @@ public class TSUIController : MonoBehaviour
 
     public void UpdateMusic()
     {
-        int iIsMusicOn = GameManager.MUSIC_TYPE;
-        TSSoundController.Instance.mainAudioSource.clip = Resources.Load<AudioClip>("music/music" + iIsMusicOn);
+        int musicType = GameManager.MUSIC_TYPE;
+        TSSoundController.Instance.mainAudioSource.clip = Resources.Load<AudioClip>("music/music" + musicType);
         TSSoundController.Instance.mainAudioSource.Play();
     }
 
     public void UpdateSound()
     {
-        int iIsSoundOn = PlayerPrefs.GetInt("SoundType", 1);
-        TSSoundController.Instance.pickupClip = Resources.Load<AudioClip>("sound/sound" + iIsSoundOn);
+        int soundType = PlayerPrefs.GetInt("SoundType", 1);
+        TSSoundController.Instance.pickupClip = Resources.Load<AudioClip>("sound/sound" + soundType);
     }
     
 
