@@ -163,13 +163,13 @@ public class LevelPanelController : MonoBehaviour {
 	[ContextMenu("CalTotalNum")]
 	public void 	CalTotalNum()
 	{
-		int temp = 0;
+		int levelCount = 0;
 		for(int i = 0; i < obj_Level_Pages.Length; ++i)
 		{
 			LevelPageProperty temp_LevelProperty = obj_Level_Pages[i].GetComponent<LevelPageProperty>();
-			temp += temp_LevelProperty.obj_Levels.Length;
+			levelCount += temp_LevelProperty.obj_Levels.Length;
 		}
-		iTotalLevelsNum = temp;
+		iTotalLevelsNum = levelCount;
 	}
 
 
@@ -185,13 +185,13 @@ public class LevelPanelController : MonoBehaviour {
 		for ( int i = 0; i < GameManager.Instance.Chapter1_PageLevels.Length ; i++ )
 		{
 			bool isClaer = true;
-			int temp = 0;
+			int pageStart = 0;
 			if( i > 0 )
 			{
-				temp = GameManager.Instance.Chapter1_PageLevels[i-1];
+				pageStart = GameManager.Instance.Chapter1_PageLevels[i-1];
 			}
 
-			for(int j = temp; j < GameManager.Instance.Chapter1_PageLevels[i] ; j ++)
+			for(int j = pageStart; j < GameManager.Instance.Chapter1_PageLevels[i] ; j ++)
 			{
 				if (GameManager.Instance.s_aLevelStatus[0][j]!= 2)
 				{
@@ -303,10 +303,10 @@ public class LevelPanelController : MonoBehaviour {
 				LevelBtnController lbc = levels[i].GetComponent<LevelBtnController>();
 				lbc.HideSaw();
 
-				GameObject nTemp = Instantiate(obj_ShootBall, tran_Shooter.parent);
-				nTemp.transform.localPosition = tran_Shooter.localPosition;
+				GameObject shotBall = Instantiate(obj_ShootBall, tran_Shooter.parent);
+				shotBall.transform.localPosition = tran_Shooter.localPosition;
 				// The direction is normalized, so the force is always 10000 whatever the distance.
-				nTemp.GetComponent<Rigidbody2D>().AddForce(((levels[i].transform.position - tran_Shooter.position).normalized)*10000);
+				shotBall.GetComponent<Rigidbody2D>().AddForce(((levels[i].transform.position - tran_Shooter.position).normalized)*10000);
 
 				tran_Shooter.up = new Vector3((levels[i].transform.position - tran_Shooter.position).x
 					,(levels[i].transform.position - tran_Shooter.position).y, 0f );
