@@ -86,29 +86,29 @@ public class DailyRewardPanelController : MonoBehaviour {
 		// The TYPE1 gift flies to local (-80,-521) and shrinks to nothing. Other gifts move to
 		// world (0,70) and grow to 1.5x.
 		if (GameManager.i_GetDailyReward == (int)TEAM_DAILYREWARD_TYPE.TYPE1) {
-			Hashtable npcAni = new Hashtable ();
-			npcAni.Add ("time", 1f);
-			npcAni.Add ("easeType", iTween.EaseType.easeOutQuart);
-			npcAni.Add ("islocal", true);
-			npcAni.Add ("position", new Vector3(-80, -521));
-			npcAni.Add ("oncomplete", "ShowEnd");
-			npcAni.Add ("oncompleteparams", giftObject[GameManager.i_GetDailyReward]);
-			npcAni.Add ("oncompletetarget", this.gameObject);
+			Hashtable giftMoveArgs = new Hashtable ();
+			giftMoveArgs.Add ("time", 1f);
+			giftMoveArgs.Add ("easeType", iTween.EaseType.easeOutQuart);
+			giftMoveArgs.Add ("islocal", true);
+			giftMoveArgs.Add ("position", new Vector3(-80, -521));
+			giftMoveArgs.Add ("oncomplete", "ShowEnd");
+			giftMoveArgs.Add ("oncompleteparams", giftObject[GameManager.i_GetDailyReward]);
+			giftMoveArgs.Add ("oncompletetarget", this.gameObject);
 
 			// When the move finishes, ShowEnd runs on this object with the gift as its argument.
-			iTween.MoveTo (giftObject[GameManager.i_GetDailyReward], npcAni);
+			iTween.MoveTo (giftObject[GameManager.i_GetDailyReward], giftMoveArgs);
 			iTween.ScaleTo(giftObject[GameManager.i_GetDailyReward],new Vector3(0,0,0),1.5f);
 		} else {
-			Hashtable npcAni = new Hashtable ();
-			npcAni.Add ("time", 0.5f);
-			npcAni.Add ("easeType", iTween.EaseType.easeOutQuart);
-			npcAni.Add ("islocal", false);
-			npcAni.Add ("position", new Vector3(-0,70));
-			npcAni.Add ("oncomplete", "ShowEnd");
-			npcAni.Add ("oncompleteparams", giftObject[GameManager.i_GetDailyReward]);
-			npcAni.Add ("oncompletetarget", this.gameObject);
+			Hashtable giftMoveArgs = new Hashtable ();
+			giftMoveArgs.Add ("time", 0.5f);
+			giftMoveArgs.Add ("easeType", iTween.EaseType.easeOutQuart);
+			giftMoveArgs.Add ("islocal", false);
+			giftMoveArgs.Add ("position", new Vector3(-0,70));
+			giftMoveArgs.Add ("oncomplete", "ShowEnd");
+			giftMoveArgs.Add ("oncompleteparams", giftObject[GameManager.i_GetDailyReward]);
+			giftMoveArgs.Add ("oncompletetarget", this.gameObject);
 
-			iTween.MoveTo (giftObject[GameManager.i_GetDailyReward], npcAni);
+			iTween.MoveTo (giftObject[GameManager.i_GetDailyReward], giftMoveArgs);
 			iTween.ScaleTo(giftObject[GameManager.i_GetDailyReward],new Vector3(1.5f,1.5f,0),0.5f);
 		}
 

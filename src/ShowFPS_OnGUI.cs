@@ -26,13 +26,13 @@ public class ShowFPS_OnGUI : MonoBehaviour {
     }
 
     void OnGUI() {
-        GUIStyle bb = new GUIStyle();
-        bb.normal.background = null;    //这是设置背景填充的
-        bb.normal.textColor = new Color(1.0f, 0.5f, 0.0f);   //设置字体颜色的
-        bb.fontSize = 60;       //这是字体大小
+        GUIStyle style = new GUIStyle();
+        style.normal.background = null;    //这是设置背景填充的
+        style.normal.textColor = new Color(1.0f, 0.5f, 0.0f);   //设置字体颜色的
+        style.fontSize = 60;       //这是字体大小
         // The value is drawn twice: once as a default label at the top left, and once in 60-point
         // orange near the top center.
         GUILayout.Label("FPS:" + currFPS.ToString("f2"));
-        GUI.Label(new Rect(Screen.width / 2 - 40, 0, 200, 200), "FPS: " + currFPS.ToString("f2"), bb);
+        GUI.Label(new Rect(Screen.width / 2 - 40, 0, 200, 200), "FPS: " + currFPS.ToString("f2"), style);
     }
 }

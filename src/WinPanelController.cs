@@ -398,15 +398,15 @@ public class WinPanelController : MonoBehaviour
     }
 
     /// <summary>
-    /// index is the number of coins to fly and status picks the path. Each pass waits 0.9 + 0.3 +
+    /// coinCount is the number of coins to fly and status picks the path. Each pass waits 0.9 + 0.3 +
     /// 0.3 = 1.5 s, so status 3 with two coins takes 3 s and pays 2 × 100 gold.
     /// </summary>
-    IEnumerator FlyCoin(GameObject coin, int status, int index)
+    IEnumerator FlyCoin(GameObject coin, int status, int coinCount)
     {
-        if (index > 0)
+        if (coinCount > 0)
         {
             int i = 0;
-            while (i < index)
+            while (i < coinCount)
             {
                 if (status == 2)
                 {
@@ -496,19 +496,19 @@ public class WinPanelController : MonoBehaviour
         {
             if (i == iIndex)
             {
-                Hashtable pariticleSizeTable = new Hashtable();
-                pariticleSizeTable.Add("scale", new Vector3(2.2f, 2.2f, 2.2f));
-                pariticleSizeTable.Add("time", 0.5f);
-                pariticleSizeTable.Add("easeType", iTween.EaseType.easeOutSine);
-                iTween.ScaleTo(PassIcon[i], pariticleSizeTable);
+                Hashtable iconScaleArgs = new Hashtable();
+                iconScaleArgs.Add("scale", new Vector3(2.2f, 2.2f, 2.2f));
+                iconScaleArgs.Add("time", 0.5f);
+                iconScaleArgs.Add("easeType", iTween.EaseType.easeOutSine);
+                iTween.ScaleTo(PassIcon[i], iconScaleArgs);
             }
             else
             {
-                Hashtable pariticleSizeTable = new Hashtable();
-                pariticleSizeTable.Add("scale", Vector3.zero);
-                pariticleSizeTable.Add("time", 0.5f);
-                pariticleSizeTable.Add("easeType", iTween.EaseType.easeOutSine);
-                iTween.ScaleTo(PassIcon[i], pariticleSizeTable);
+                Hashtable iconScaleArgs = new Hashtable();
+                iconScaleArgs.Add("scale", Vector3.zero);
+                iconScaleArgs.Add("time", 0.5f);
+                iconScaleArgs.Add("easeType", iTween.EaseType.easeOutSine);
+                iTween.ScaleTo(PassIcon[i], iconScaleArgs);
             }
         }
     }
