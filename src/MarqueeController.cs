@@ -187,18 +187,18 @@ public class MarqueeController : MonoBehaviour
         {
             if (i == 0 || i ==1)
             {
-                rewardArr[i] = 0;
+                rewardArr[i] = TYPE_DISCOUNT;
             }else if (i ==2)
             {
-                rewardArr[i] = 1;
+                rewardArr[i] = TYPE_SECOND_COIN;
             }
             else if (i == 3)
             {
-                rewardArr[i] = 2;
+                rewardArr[i] = TYPE_COIN;
             }
             else if (i == 4)
             {
-                rewardArr[i] = 3;
+                rewardArr[i] = TYPE_DISCOUNT_LIMIT;
             }
             else {
                 rewardArr[i] = UnityEngine.Random.Range(0, 4);
@@ -210,7 +210,7 @@ public class MarqueeController : MonoBehaviour
         int discountYongIndex = 0;
         for (int i = 0; i < rewardArr.Length; i++)
         {
-            if (rewardArr[i] == 0)
+            if (rewardArr[i] == TYPE_DISCOUNT)
             {
                 if (discountYongIndex == 0)
                 {
@@ -226,17 +226,17 @@ public class MarqueeController : MonoBehaviour
                     rewardArr[i] = discountArr[0];
                 }
             }
-            else if (rewardArr[i] == 1)
+            else if (rewardArr[i] == TYPE_SECOND_COIN)
             {
                 // The +1 makes the last id reachable, giving 200..203. This relies on each id
                 // group being contiguous.
                 rewardArr[i] = UnityEngine.Random.Range(secondCoinArr[0], secondCoinArr[secondCoinArr.Length - 1] + 1);
             }
-            else if (rewardArr[i] == 2)
+            else if (rewardArr[i] == TYPE_COIN)
             {
                 rewardArr[i] = UnityEngine.Random.Range(coinArr[0], coinArr[coinArr.Length - 1] + 1);
             }
-            else if (rewardArr[i] == 3)
+            else if (rewardArr[i] == TYPE_DISCOUNT_LIMIT)
             {
                 rewardArr[i] = UnityEngine.Random.Range(discountLimitArr[0], discountLimitArr[discountLimitArr.Length - 1] + 1);
             }
@@ -274,19 +274,19 @@ public class MarqueeController : MonoBehaviour
         {
             if (i == 0 || i == 1)
             {
-                testArr[i] = 0;
+                testArr[i] = TYPE_DISCOUNT;
             }
             else if (i == 2)
             {
-                testArr[i] = 1;
+                testArr[i] = TYPE_SECOND_COIN;
             }
             else if (i == 3)
             {
-                testArr[i] = 2;
+                testArr[i] = TYPE_COIN;
             }
             else if (i == 4)
             {
-                testArr[i] = 3;
+                testArr[i] = TYPE_DISCOUNT_LIMIT;
             }
             else
             {
@@ -296,7 +296,7 @@ public class MarqueeController : MonoBehaviour
         int discountYongIndex = 0;
         for (int i = 0; i < testArr.Length; i++)
         {
-            if (testArr[i] == 0)
+            if (testArr[i] == TYPE_DISCOUNT)
             {
                 if (discountYongIndex == 0)
                 {
@@ -313,15 +313,15 @@ public class MarqueeController : MonoBehaviour
                     testArr[i] = discountArr[0];
                 }
             }
-            else if (testArr[i] == 1)
+            else if (testArr[i] == TYPE_SECOND_COIN)
             {
                 testArr[i] = UnityEngine.Random.Range(secondCoinArr[0], secondCoinArr[secondCoinArr.Length - 1] + 1);
             }
-            else if (testArr[i] == 2)
+            else if (testArr[i] == TYPE_COIN)
             {
                 testArr[i] = UnityEngine.Random.Range(coinArr[0], coinArr[coinArr.Length - 1] + 1);
             }
-            else if (testArr[i] == 3)
+            else if (testArr[i] == TYPE_DISCOUNT_LIMIT)
             {
                 testArr[i] = UnityEngine.Random.Range(discountLimitArr[0], discountLimitArr[discountLimitArr.Length - 1] + 1);
             }
