@@ -114,13 +114,13 @@ public class LevelBtnController : MonoBehaviour
     {
         if (obj_Panels[PANEL_CURR].activeInHierarchy)
         {
-            Hashtable tbMask = new Hashtable();
-            tbMask.Add("time", 0.2f);
-            tbMask.Add("easeType", iTween.EaseType.linear);
-            tbMask.Add("islocal", true);
-            tbMask.Add("scale", Vector3.one);
+            Hashtable sawScaleArgs = new Hashtable();
+            sawScaleArgs.Add("time", 0.2f);
+            sawScaleArgs.Add("easeType", iTween.EaseType.linear);
+            sawScaleArgs.Add("islocal", true);
+            sawScaleArgs.Add("scale", Vector3.one);
             
-            iTween.ScaleTo(saw, tbMask);
+            iTween.ScaleTo(saw, sawScaleArgs);
         }
         else if (!obj_Panels[PANEL_PASS0].activeInHierarchy && !obj_Panels[PANEL_PASS1].activeInHierarchy &&
                  obj_Panels[PANEL_PASS2].activeInHierarchy)
@@ -133,12 +133,12 @@ public class LevelBtnController : MonoBehaviour
     {
         if (obj_Panels[PANEL_CURR].activeInHierarchy)
         {
-            Hashtable tbMask = new Hashtable();
-            tbMask.Add("time", 0.2f);
-            tbMask.Add("easeType", iTween.EaseType.linear);
-            tbMask.Add("islocal", true);
-            tbMask.Add("scale", Vector3.zero);
-            iTween.ScaleTo(saw, tbMask);
+            Hashtable sawScaleArgs = new Hashtable();
+            sawScaleArgs.Add("time", 0.2f);
+            sawScaleArgs.Add("easeType", iTween.EaseType.linear);
+            sawScaleArgs.Add("islocal", true);
+            sawScaleArgs.Add("scale", Vector3.zero);
+            iTween.ScaleTo(saw, sawScaleArgs);
         }
         else if (!obj_Panels[PANEL_PASS0].activeInHierarchy && !obj_Panels[PANEL_PASS1].activeInHierarchy &&
                  obj_Panels[PANEL_PASS2].activeInHierarchy)
