@@ -139,13 +139,14 @@ namespace Host
             c.btn_BackBtn.onClick.AddListener(c.BackBtnClick);
             c.btn_ShareBtn.onClick.AddListener(c.ShowShare);
             NativeAdView(new[] { c.txt_headline, c.txt_content, c.txt_ctoa }, new[] { c.img_adsIcon, c.img_adsContent, c.img_adchoice });
-            // The panel's clip, played on enable: the buttons off, the pass icon, the cheer's gold, then the buttons on.
+            // The panel's clip, played on enable: the buttons off, the pass icon, the cheer's gold, then the
+            // buttons on once the gold of two new coins is paid (0.4 + 0.5 + 0.6 + 1.5 a coin = 4.5 s).
             Animation clip = win.AddComponent<Animation>();
             clip.playAutomatically = true;
             ClipEvent(clip, "", 0f, "DisableBtns");
             ClipEvent(clip, "", 0.3f, "showPassIcon");
             ClipEvent(clip, "", 0.4f, "showSimpleGrabPassBlur");
-            ClipEvent(clip, "", 1.0f, "EnableBtns");
+            ClipEvent(clip, "", 4.5f, "EnableBtns");
 
             // On the panel itself: the video reward sends GainReward to the win panel.
             MarqueeController marquee = Add<MarqueeController>(win);

@@ -656,7 +656,7 @@ public class GameManager : MonoBehaviour {
 		}
 
 		i_HintSale_time = Int64.Parse(PlayerPrefs.GetString("HintScaleTime", "0"));
-		if (i_HintSale_time > 0) i_HintPrice = Math.Min(i_HintPrice, PlayerPrefs.GetInt("HintSalePrice", i_HintPrice));
+		if (i_HintSale_time > DateTimeOffset.Now.ToUnixTimeSeconds()) i_HintPrice = Math.Min(i_HintPrice, PlayerPrefs.GetInt("HintSalePrice", i_HintPrice));
 
 		LANGUAGE_TYPE = PlayerPrefs.GetInt("CurrentLanguageType", -1);
 		if (LANGUAGE_TYPE == -1)

@@ -697,6 +697,7 @@ public class GamePanelController : MonoBehaviour {
         GameObject ball = GameObject.FindGameObjectWithTag("BallController");
         BallController tempBallController = ball.GetComponent<BallController>();
         tempBallController.canDragAndRelease = true;
+        GameManager.Instance.is_canTouch = true;
 
         SecondBallController tempSoc = ball.GetComponent<SecondBallController>();
         tempBallController.obj_Sight.transform.localPosition = tempSoc.obj_SecondBallPos.transform.localPosition;

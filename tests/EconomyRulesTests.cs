@@ -194,6 +194,21 @@ namespace Tests
             Assert.Equal("0", PlayerPrefs.GetString("HintScaleTime"));
         }
 
+        // A sale that ended while the game was closed: the button shows what a tap charges.
+        [Fact]
+        public void AHintSaleEndedWhileClosedShowsThePermanentPrice()
+        {
+            BootReturning(1, () =>
+            {
+                PlayerPrefs.SetString("HintScaleTime", (Now - 10).ToString());
+                PlayerPrefs.SetInt("HintSalePrice", 50);
+            });
+            Run(3);
+            Assert.Equal("100", GamePanelController.Instance.txt_HintPrice.text);
+            Do("click btn_UseHint", "run 1");
+            Assert.Equal(100, Gold);
+        }
+
         [Fact]
         public void GiftBoxWaitsForItsTimer()
         {

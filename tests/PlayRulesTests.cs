@@ -116,7 +116,8 @@ namespace Tests
             GameObject[] coinHolders = LevelInfoController.instance.obj_Coins;
             for (int i = 0; i < coins; i++) Do("hit Coin");
             if (coins == 1 && coinHolders[1].transform.childCount == 0) status = 1;
-            Do("hit EndPoint", "run 3");
+            Do("hit EndPoint");
+            WinButtonsRespond();
             Assert.Equal(status, (int)Saved("lights_level_status")[0][0]);
             Do("click btn_RestartBtn", "run 1.5");
             Assert.Equal(2 - coins, GameObject.FindGameObjectsWithTag("Coin").Length);

@@ -23,7 +23,15 @@ namespace Tests
         {
             Shoot();
             Do(contacts);
-            Do("hit EndPoint", "run 3");
+            Do("hit EndPoint");
+            WinButtonsRespond();
+        }
+
+        // The win panel's buttons respond once it has paid the gold: a player can tap at once.
+        protected void WinButtonsRespond()
+        {
+            Do("run 3");
+            for (int i = 0; i < 60 && !Get<WinPanelController>("WinPanel").btn_NextBtn.interactable; i++) Run(0.1f);
         }
 
         protected void Lose()
@@ -206,6 +214,13 @@ namespace Tests
             Assert.Equal(angle - 45, shooter.fArrowRotateRangeMin, 1);
             Assert.Equal(angle + 45, shooter.fArrowRotateRangeMax, 1);
             Assert.True(shooter.canDragAndRelease);
+            // The second shot aims and fires as the first; a press while it flies pauses.
+            Do("run 0.1");
+            Shoot();
+            Assert.NotNull(Ball);
+            Assert.False(Active("PausePanel"));
+            Do("touch down PlayArea 540 400");
+            Assert.True(Active("PausePanel"));
             Assert.Empty(Errors);
         }
 
@@ -229,12 +244,11 @@ namespace Tests
             Assert.Equal(2, (int)Saved("lights_level_status")[0][0]);
             WinPanelController win = Get<WinPanelController>("WinPanel");
             Assert.Contains(win.WinText.text, win.WinStr2.Select(Text));
-            // 10 gold for the win, then 100 for each new coin; a replay pays the win alone.
-            Do("run 3");
+            // 10 gold for the win, then 100 for each new coin, paid before the buttons respond; a
+            // replay pays the win alone.
             Assert.Equal(410, GM.GoldCount);
             Do("click btn_RestartBtn", "run 1.5");
             Win();
-            Do("run 3");
             Assert.Equal(420, GM.GoldCount);
             Assert.Empty(Errors);
         }
